@@ -1,0 +1,17 @@
+using CalsaLio.Strange;
+using CalsaLio.Utils.Extensions;
+
+namespace CalsaLio.API.Commands
+{
+    /// <summary>
+    /// Forwards the game-continue event from the command system to HApi subscribers.
+    /// </summary>
+    public class HApiContinueCommand : HCommand
+    {
+        public override void Execute()
+        {
+            // Throws if no handler has subscribed, because the delegate is then null.
+            HApi.OnGameContinue.Dispatch();
+        }
+    }
+}

@@ -1,0 +1,18 @@
+using CalsaLio.Score;
+using CalsaLio.Strange;
+
+namespace CalsaLio.Analytics.Commands
+{
+    public class GamePauseAnalyticsCommand : AnalyticsCommand
+    {
+        [Inject] private IScoreModel score;
+
+        public override void Execute()
+        {
+            // The value is the score at the moment of pausing.
+            analytics.LogEvent(Event(AnalyticsCategory.Gameplay.GAME_PAUSED)
+                .ST1(AnalyticsCategory.GAMEPLAY)
+                .Value(score.CurrentScore));
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using CalsaLio.Score;
+
+namespace CalsaLio.Analytics.Commands
+{
+    public class GameResumeAnalyticsCommand : AnalyticsCommand
+    {
+        [Inject] private IScoreModel score;
+
+        public override void Execute()
+        {
+            // The value is the score at the moment of resuming.
+            analytics.LogEvent(Event(AnalyticsCategory.Gameplay.GAME_RESUMED)
+                .ST1(AnalyticsCategory.GAMEPLAY)
+                .Value(score.CurrentScore));
+        }
+    }
+}

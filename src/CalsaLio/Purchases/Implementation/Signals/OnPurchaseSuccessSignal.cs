@@ -1,0 +1,11 @@
+namespace CalsaLio.Purchases.Implementation.Signals
+{
+	using Strange;
+
+	/// <summary>
+	/// Dispatched only for validated purchases started in this session.
+	/// </summary>
+	public class OnPurchaseSuccessSignal : HSignal<ProductInfo>
+	{
+	}
+}

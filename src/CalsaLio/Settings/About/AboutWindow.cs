@@ -1,0 +1,11 @@
+namespace CalsaLio.Settings.About
+{
+	using Windows;
+
+	/// <summary>
+	/// Opened by AboutButtonMediator through the window factory.
+	/// </summary>
+	public class AboutWindow : Window
+	{
+	}
+}
