@@ -128,7 +128,7 @@ namespace CalsaLio.Analytics.Models
             
             if (!String.IsNullOrEmpty(st3))
             {
-                e.ST2(st3);
+                e.ST3(st3);
             }
 
             if (value > 0)

@@ -7,8 +7,7 @@ namespace CalsaLio.Purchases.Implementation
 	using Config;
 	using Configs;
 	using JetBrains.Annotations;
-	using Purchasing;
-	using Purchasing.Security;
+	using UnityEngine.Purchasing.Security;
 	using Signals;
 	using Signals.IOS;
 	using UnityEngine;

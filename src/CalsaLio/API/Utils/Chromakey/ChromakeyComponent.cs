@@ -15,7 +15,7 @@ namespace CalsaLio.API.Utils.Chromakey
 
         private void Awake()
         {
-            Destroy(this);
+            Init();
         }
 
         /// <summary>

@@ -13,8 +13,8 @@ namespace CalsaLio.Ads.Implementation.EditorAds
 
         protected override void Awake()
         {
-            // The object destroys itself as soon as it wakes.
-            Destroy(gameObject);
+            // The overlay exists only in the editor; elsewhere it destroys itself as soon as it wakes.
+            if (!Application.isEditor) Destroy(gameObject); else base.Awake();
         }
 
         public void Show(AdPlacement placement)

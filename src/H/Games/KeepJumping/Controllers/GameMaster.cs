@@ -33,7 +33,7 @@ namespace H.Games.KeepJumping.Controllers
 
         private bool isNewHighScore;
         private long points;
-        public UnityAction FinishTutorial;
+        public UnityAction FinishTutorial = () => { };
         public UnityAction OnBestScorePassed;
         public UnityAction<string> ShowDynamicTutorial;
 
@@ -194,8 +194,8 @@ namespace H.Games.KeepJumping.Controllers
         }
 
         /// <summary>
-        /// The "Tutorial" key set to 1 marks the tutorial as done. It throws if nothing subscribed
-        /// to FinishTutorial.
+        /// The "Tutorial" key set to 1 marks the tutorial as done. FinishTutorial starts as an empty
+        /// delegate, so the flag is saved even with no subscriber.
         /// </summary>
         public static void TutorialCompleted()
         {

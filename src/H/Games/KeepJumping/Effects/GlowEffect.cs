@@ -51,5 +51,24 @@ namespace H.Games.KeepJumping.Effects
             transform.DOKill(true);
             gameObject.Deactivate();
         }
+
+        /// <summary>
+        /// Like InstantDespawn, but the glow shrinks to nothing over despawnAnimationTime first. The
+        /// original scale is restored once it is off, ready for the next show.
+        /// </summary>
+        public void Despawn()
+        {
+            if (!gameObject.activeSelf)
+            {
+                return;
+            }
+
+            transform.DOKill(true);
+            transform.DOScale(0f, despawnAnimationTime).OnComplete(() =>
+            {
+                gameObject.Deactivate();
+                transform.localScale = targetGlowScale;
+            });
+        }
     }
 }

@@ -4,6 +4,7 @@ using H.Games.KeepJumping.Controllers;
 using H.Games.KeepJumping.Extensions;
 using H.Games.KeepJumping.Pool;
 using H.Games.KeepJumping.Utilities;
+using MinMaxRange = H.Games.KeepJumping.Utilities.MinMaxRange;
 using UnityEngine;
 using UnityEngine.Events;
 

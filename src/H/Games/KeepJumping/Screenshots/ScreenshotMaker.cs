@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using CalsaLio.GameplayUI;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,6 +25,8 @@ namespace H.Games.KeepJumping.Screenshots
         /// Reference height for the canvas; width scales to keep each resolution's aspect ratio.
         /// </summary>
         private const int CANVAS_SCALER_RES_Y = 1080;
+
+        private const string WINDOWS_CANVAS_NAME = "WindowCanvas";
 
         /// <summary>
         /// GP and iPhone share the same size, so each capture produces two identical-sized files
@@ -56,8 +60,15 @@ namespace H.Games.KeepJumping.Screenshots
             GetFrameworkUI();
         }
 
+        /// <summary>
+        /// Both canvases come from the framework's scenes: the gameplay UI canvas under the
+        /// GameplayUIContextView and the windows canvas named "WindowCanvas".
+        /// </summary>
         private void GetFrameworkUI()
         {
+            var gameplayUIContextView = FindObjectsOfType<GameplayUIContextView>().FirstOrDefault();
+            gameplayCanvas = gameplayUIContextView != null ? gameplayUIContextView.GetComponentInChildren<Canvas>() : null;
+            windowsCanvas = FindObjectsOfType<Canvas>().FirstOrDefault(canvas => canvas.name == WINDOWS_CANVAS_NAME);
         }
 
         private void Update()

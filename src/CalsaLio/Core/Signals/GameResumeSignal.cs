@@ -1,0 +1,11 @@
+using CalsaLio.Strange;
+
+namespace CalsaLio.Core.Signals
+{
+    /// <summary>
+    /// Play resumes after a pause.
+    /// </summary>
+    public class GameResumeSignal : HSignal
+    {
+    }
+}

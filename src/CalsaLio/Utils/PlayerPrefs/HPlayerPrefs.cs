@@ -1,0 +1,35 @@
+namespace CalsaLio.Utils.PlayerPrefs
+{
+    /// <summary>
+    /// Persistent key/value store over Unity's PlayerPrefs; every write is saved at once.
+    /// </summary>
+    public static class HPlayerPrefs
+    {
+        public static bool HasKey(string key)
+        {
+            return UnityEngine.PlayerPrefs.HasKey(key);
+        }
+
+        public static string GetString(string key, string defaultValue)
+        {
+            return UnityEngine.PlayerPrefs.GetString(key, defaultValue);
+        }
+
+        public static void SetString(string key, string value)
+        {
+            UnityEngine.PlayerPrefs.SetString(key, value);
+            UnityEngine.PlayerPrefs.Save();
+        }
+
+        public static int GetInt(string key, int defaultValue)
+        {
+            return UnityEngine.PlayerPrefs.GetInt(key, defaultValue);
+        }
+
+        public static void SetInt(string key, int value)
+        {
+            UnityEngine.PlayerPrefs.SetInt(key, value);
+            UnityEngine.PlayerPrefs.Save();
+        }
+    }
+}
