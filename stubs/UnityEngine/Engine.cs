@@ -357,8 +357,19 @@ namespace UnityEngine
             else DoLoad(name, mode);
         }
 
+        /// <summary>Marks a queued entry as an unload rather than a load.</summary>
+        private const LoadSceneMode Unloading = (LoadSceneMode)(-1);
+
+        internal static void UnloadScene(string name) => pendingLoads.Add(new KeyValuePair<string, LoadSceneMode>(name, Unloading));
+
         private static void DoLoad(string name, LoadSceneMode mode)
         {
+            if (mode == Unloading)
+            {
+                var loaded = scenes.Find(s => s.name == name);
+                if (loaded != null) Unload(loaded);
+                return;
+            }
             if (mode == LoadSceneMode.Single) foreach (var s in scenes.ToArray()) Unload(s);
             var scene = new SceneData { name = name };
             scenes.Add(scene);

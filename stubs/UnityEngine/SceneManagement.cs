@@ -31,6 +31,11 @@ namespace UnityEngine.SceneManagement
         public override int GetHashCode() => handle;
     }
 
+    /// <summary>What an asynchronous scene operation returns; nothing here waits on it.</summary>
+    public class AsyncOperation : YieldInstruction
+    {
+    }
+
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
@@ -40,6 +45,13 @@ namespace UnityEngine.SceneManagement
 
         /// <summary>Builds a registered scene; called from game code it happens at the start of the next frame, as in Unity.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) => Engine.LoadScene(sceneName, mode);
+
+        /// <summary>Unloads the scene of that name at the start of the next frame, before pending loads.</summary>
+        public static AsyncOperation UnloadSceneAsync(string sceneName)
+        {
+            Engine.UnloadScene(sceneName);
+            return new AsyncOperation();
+        }
 
         /// <summary>The loaded (or loading) scene of that name; invalid and not loaded if none.</summary>
         public static Scene GetSceneByName(string name)

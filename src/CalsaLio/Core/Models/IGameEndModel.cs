@@ -7,5 +7,6 @@ namespace CalsaLio.Core.Models
         /// instead.
         /// </summary>
         bool TryEndGame();
+        void Init();
     }
 }

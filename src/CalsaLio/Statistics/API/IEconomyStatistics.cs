@@ -4,6 +4,7 @@ namespace CalsaLio.Statistics.API
     {
         int RetentionBonusesClaimed { get; }
         CurrencyBalance SoftCurrencyBalance { get; }
+        void Init();
     }
 
     /// <summary>

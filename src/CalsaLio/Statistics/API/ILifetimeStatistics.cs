@@ -8,5 +8,6 @@ namespace CalsaLio.Statistics.API
         int GamesPlayed { get; }
         int SessionsCount { get; }
         int TapsCount { get; }
+        void Init();
     }
 }

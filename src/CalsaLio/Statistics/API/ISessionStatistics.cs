@@ -12,6 +12,7 @@ namespace CalsaLio.Statistics.API
         int InterstitialAdsCount { get; }
         AdsDeathStatistics AdsDeathStatistics { get; }
         AdsTimeStatistics AdsTimeStatistics { get; }
+        void Init();
     }
 
     /// <summary>

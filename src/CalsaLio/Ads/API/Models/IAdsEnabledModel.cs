@@ -13,5 +13,6 @@ namespace CalsaLio.Ads.API.Models
         void EnableAds(bool isEnabled);
         bool TryShowAd(AdPlacement adPlacement);
         void CreateBanner();
+        void DestroyBanner();
     }
 }

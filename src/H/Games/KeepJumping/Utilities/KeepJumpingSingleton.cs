@@ -13,9 +13,8 @@ namespace H.Games.KeepJumping.Utilities
         {
             get
             {
-                // Reference check, so a destroyed instance is still returned instead of searching
-                // again.
-                if (!(mInstance is null)) return mInstance;
+                // Unity's null check, so an instance destroyed with its scene is searched for again.
+                if (mInstance != null) return mInstance;
 
                 var instances = FindObjectsOfType<T>();
                 // Null when none exists yet, and this is not cached.
