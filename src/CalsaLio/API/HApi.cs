@@ -28,7 +28,7 @@ namespace CalsaLio.API
     public static class HApi
     {
         /// <summary>
-        /// Plain delegates with no null check, so dispatching with no subscribers throws.
+        /// Plain delegates; the commands raise them through the null-safe Dispatch extension.
         /// </summary>
         [PublicAPI] public static UnityAction<bool> OnGamePause { get; set; }
         [PublicAPI] public static UnityAction OnGameContinue { get; set; }

@@ -45,8 +45,8 @@ namespace CalsaLio.Core
             // HApi is ready before the gameplay scenes load, since their objects call it on wake.
             commandBinder.Bind<HPostContextBindingsSignal>()
                 .To<InitAudioCommand>()
-                .To<InitCoreCommand>()
                 .To<InitHApiCommand>()
+                .To<InitCoreCommand>()
                 .To<InitAnalyticsCommand>()
                 .To<OnAppStartAnalyticsEventCommand>()
                 .To<LoadGameplayScenesCommand>()

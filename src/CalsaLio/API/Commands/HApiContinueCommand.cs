@@ -10,7 +10,6 @@ namespace CalsaLio.API.Commands
     {
         public override void Execute()
         {
-            // Throws if no handler has subscribed, because the delegate is then null.
             HApi.OnGameContinue.Dispatch();
         }
     }

@@ -1,4 +1,5 @@
 using CalsaLio.Ads.API.Models;
+using CalsaLio.API;
 using CalsaLio.Ads.Implementation.Models;
 using CalsaLio.Core.Models;
 using CalsaLio.Economy;
@@ -23,6 +24,7 @@ namespace CalsaLio.Core.Commands
         [Inject] private IBannerAdsModel bannerAdsModel;
         [Inject] private BannerPhaseModel bannerPhaseModel;
         [Inject] private IPurchasesModel purchasesModel;
+        [Inject] private IChromakeyModel chromakeyModel;
 
         public override void Execute()
         {
@@ -35,6 +37,8 @@ namespace CalsaLio.Core.Commands
             adsEnabledModel.Init(fullscreenAdsModel, bannerAdsModel);
             bannerPhaseModel.Init();
             purchasesModel.Init();
+            // Registers its dev action through HApi, which is initialised by now.
+            chromakeyModel.Init();
         }
     }
 }

@@ -3,6 +3,7 @@ using CalsaLio.Core.Commands;
 using CalsaLio.Core.Signals;
 using CalsaLio.Economy;
 using CalsaLio.GameplayUI.Continue;
+using CalsaLio.GameplayUI.TopBar;
 using CalsaLio.Score;
 using CalsaLio.Strange;
 
@@ -24,6 +25,7 @@ namespace CalsaLio.Core.ContextBinding
             injectionBinder.Bind<GamePauseSignal>().ToSingleton().CrossContext();
             injectionBinder.Bind<GameResumeSignal>().ToSingleton().CrossContext();
             injectionBinder.Bind<UpdateBestScoreSignal>().ToSingleton().CrossContext();
+            injectionBinder.Bind<ToggleTopBarVisibilitySignal>().ToSingleton().CrossContext();
 
             commandBinder.Bind<GamePauseSignal>().To<HApiPauseCommand>();
             commandBinder.Bind<GameResumeSignal>().To<HApiResumeCommand>();
