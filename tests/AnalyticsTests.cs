@@ -70,14 +70,10 @@ namespace Tests
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             try
             {
-                var parameters = (Dictionary<string, string>)Convert(typeof(AppsFlyerAnalyticsService), Sample());
                 Assert.Equal(new Dictionary<string, string> { { "event", "e" }, { "flag", "True" }, { "n", "5" }, { "price", "1.99" }, { "s", "x" } },
-                    parameters);
+                    (Dictionary<string, string>)Convert(typeof(AppsFlyerAnalyticsService), Sample()));
             }
-            finally
-            {
-                CultureInfo.CurrentCulture = previous;
-            }
+            finally { CultureInfo.CurrentCulture = previous; }
         }
 
         [Theory]
@@ -99,19 +95,9 @@ namespace Tests
         public void ParamData_SkipsAndReportsUnsupportedTypes()
         {
             var e = AnalyticsEvent.Create("e");
-            var output = new StringWriter();
-            var previous = Console.Out;
-            Console.SetOut(output);
-            try
-            {
-                new AnalyticsParamData("p", 'c').TryAddToEvent(e);
-            }
-            finally
-            {
-                Console.SetOut(previous);
-            }
+            string log = ConsoleCapture.Run(() => new AnalyticsParamData("p", 'c').TryAddToEvent(e));
             Assert.False(e.parameters.ContainsKey("p"));
-            Assert.Contains("[Error] [Analytics] Wrong parameter type: p", output.ToString());
+            Assert.Contains("[Error] [Analytics] Wrong parameter type: p", log);
         }
 
         private static (InjectionBinder, RecordingService) PurchasesModel()
@@ -128,13 +114,11 @@ namespace Tests
             binder.Bind<IEconomyModel>().To<EconomyModel>();
             binder.Bind<IScoreModel>().To<ScoreModel>();
             binder.Bind<IAdsEnabledModel>().To<AdsEnabledModel>();
-            foreach (var signal in new[]
-                     {
-                         typeof(GameEndSignal), typeof(TapSignal), typeof(NicknameChangedSignal), typeof(AvatarChangedSignal),
-                         typeof(OnSoftCurrencySignal), typeof(OnCurrentScoreChangeSignal), typeof(OnBestScoreChangeSignal),
-                         typeof(OnAdCompleteSignal), typeof(OnPurchaseSuccessSignal), typeof(OnPurchaseFailureSignal),
-                         typeof(OnPurchaseCancelSignal), typeof(OnPurchaseInitSignal), typeof(OnGPPurchaseRestoreSignal),
-                     })
+            foreach (var signal in new[] { typeof(GameEndSignal), typeof(TapSignal), typeof(NicknameChangedSignal),
+                         typeof(AvatarChangedSignal), typeof(OnSoftCurrencySignal), typeof(OnCurrentScoreChangeSignal),
+                         typeof(OnBestScoreChangeSignal), typeof(OnAdCompleteSignal), typeof(OnPurchaseSuccessSignal),
+                         typeof(OnPurchaseFailureSignal), typeof(OnPurchaseCancelSignal), typeof(OnPurchaseInitSignal),
+                         typeof(OnGPPurchaseRestoreSignal) })
                 binder.Bind(signal).ToSingleton();
             binder.Bind<PurchasesAnalyticsModel>();
             binder.GetInstance<PurchasesAnalyticsModel>().Init();
@@ -185,6 +169,20 @@ namespace Tests
             Assert.Equal(new[] { "attempt", "failed", "cancelled" }, service.events.Select(e => e.EventName));
             Assert.False(service.events[0].parameters.ContainsKey("value"));
             Assert.DoesNotContain(service.events[1].parameters.Values, v => Equals(v, "declined"));
+        }
+    }
+
+    /// <summary>What the stand-ins print (Debug and vendor output go to Console.Out) while an action runs.</summary>
+    internal static class ConsoleCapture
+    {
+        public static string Run(Action action)
+        {
+            var output = new StringWriter();
+            var previous = Console.Out;
+            Console.SetOut(output);
+            try { action(); }
+            finally { Console.SetOut(previous); }
+            return output.ToString();
         }
     }
 }

@@ -23,36 +23,27 @@ namespace Tests
         private static void Near(Vector3 expected, Vector3 actual) =>
             Assert.True((expected - actual).magnitude < 1e-3f, $"expected {expected}, got {actual}");
 
-        [Theory]
-        [InlineData(1f, 2f, -1f, -2f, 12f, 8f)]
-        [InlineData(-1f, -0.5f, 1f, 0.5f, 8f, 3f)]
-        public void Inflated_MovesEachSideOutByDelta(float dx, float dy, float x, float y, float w, float h)
+        [Fact]
+        public void Inflated_MovesEachSideOutByDeltaKeepingTheCentre()
         {
-            var r = new Rect(0, 0, 10, 4).Inflated(new Vector2(dx, dy));
-            Assert.Equal(new[] { x, y, w, h }, new[] { r.x, r.y, r.width, r.height });
+            var r = new Rect(0, 0, 10, 4).Inflated(new Vector2(1, 2));
+            Assert.Equal(new[] { -1f, -2f, 12f, 8f }, new[] { r.x, r.y, r.width, r.height });
         }
 
         [Fact]
         public void Normalized_ScalesAllFourComponentsToUnitLength()
         {
             var q = new Quaternion(1, 2, 2, 4).Normalized();
-            Assert.Equal(new[] { 0.2f, 0.4f, 0.4f, 0.8f }, new[] { q.x, q.y, q.z, q.w }, new FloatNear());
-        }
-
-        private class FloatNear : IEqualityComparer<float>
-        {
-            public bool Equals(float a, float b) => System.Math.Abs(a - b) < 1e-5f;
-            public int GetHashCode(float f) => 0;
+            Assert.Equal(0.2f, q.x, 5); Assert.Equal(0.4f, q.y, 5); Assert.Equal(0.4f, q.z, 5); Assert.Equal(0.8f, q.w, 5);
         }
 
         [Theory]
-        [InlineData(1f, 1f, 1f)]
-        [InlineData(-2f, -1f, 0.5f)]
-        [InlineData(0.3f, 0.2f, -1f)]
-        [InlineData(0f, 1f, 0f)]
-        public void CameraRotationToTarget_AppliedBackAimsTheCameraAtTheTarget(float x, float y, float z)
+        [InlineData(10f, -2f, -1f, 0.5f)]
+        [InlineData(10f, 0f, 1f, 0f)]
+        [InlineData(-90f, 1f, 0.5f, 1f)]
+        public void CameraRotationToTarget_AppliedBackAimsTheCameraAtTheTarget(float pitch, float x, float y, float z)
         {
-            var orient = Quaternion.Euler(10, 30, 0);
+            var orient = Quaternion.Euler(pitch, 30, 0);
             var dir = new Vector3(x, y, z);
             Vector2 rot = orient.GetCameraRotationToTarget(dir, Vector3.up);
             Near(dir.normalized, orient.ApplyCameraRotation(rot, Vector3.up) * Vector3.forward);

@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using CalsaLio.Ads.Implementation.Services.MoPubService;
 using System.IO;
 using System.Reflection;
 using Example;
@@ -16,18 +18,36 @@ namespace Tests
         public static string DataDir { get; private set; }
 
         /// <summary>A new program start; keepData starts again on the last run's player prefs.</summary>
-        public static void Start(string platformOrNull = null, bool editor = false, bool keepData = false, int seed = 1)
+        public static string Start(string platformOrNull = null, bool editor = false, bool keepData = false, int seed = 1)
         {
             if (!keepData || DataDir == null)
                 DataDir = Path.Combine(Path.GetTempPath(), "kj-tests-" + Guid.NewGuid().ToString("N"));
-            // Statics of the game live as long as the process, as in a player; a new start clears them.
-            typeof(H.Games.BendyRoad.Player.TutorialController)
-                .GetField("firstTimeTutorialPassed", BindingFlags.NonPublic | BindingFlags.Static)
-                .SetValue(null, false);
+            // Statics live as long as the process, as in a player; a new start clears them.
+            ClearStatics(typeof(Host).Assembly, t => true);
+            ClearStatics(typeof(CalsaLio.API.HApi).Assembly, t => true);
+            ClearStatics(typeof(MoPubManager).Assembly, t => t == typeof(MoPubManager) || t == typeof(MoPubAndroid));
+            // The MoPub service keeps its ad implementations in a read-only list: fresh ones, as in a new process.
+            var implementations = (IList)typeof(MoPubFullScreenAdsService)
+                .GetField("fullscreenImplementations", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            for (int i = 0; i < implementations.Count; i++)
+                implementations[i] = Activator.CreateInstance(implementations[i].GetType(), true);
             UnityEngine.Purchasing.UnityPurchasing.SetPaidForTests(false);
             var options = new Options { Data = DataDir, Editor = editor, Seed = seed };
             if (platformOrNull == "iphone") options.Platform = RuntimePlatform.IPhonePlayer;
-            Capture(() => Host.Start(options));
+            return Capture(() => Host.Start(options));
+        }
+
+        private static void ClearStatics(Assembly assembly, Func<Type, bool> filter)
+        {
+            foreach (var type in assembly.GetTypes())
+            {
+                if (type.ContainsGenericParameters || !filter(type)) continue;
+                foreach (var field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.IsInitOnly || field.IsLiteral || field.FieldType == typeof(string)) continue;
+                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
+                }
+            }
         }
 
         /// <summary>Runs the commands and returns everything printed meanwhile.</summary>

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using H.Games.KeepJumping.Configs;
 using H.Games.KeepJumping.Pool;
 using H.Games.KeepJumping.Sound;
@@ -42,15 +41,12 @@ namespace Tests
         public void GetNextPlatformLength_FollowsTheWeights()
         {
             EngineHost.SetSeed(3);
-            var level = Level(2, 1f, 6, 3f);
-            int sixes = 0;
-            for (int i = 0; i < 4000; i++)
-            {
-                int length = level.GetNextPlatformLength();
-                Assert.True(length == 2 || length == 6);
-                if (length == 6) sixes++;
-            }
-            Assert.InRange(sixes, 2800, 3200);
+            var level = Level(2, 1f, 4, 1f, 6, 2f);
+            var counts = new Dictionary<int, int> { { 2, 0 }, { 4, 0 }, { 6, 0 } };
+            for (int i = 0; i < 4000; i++) counts[level.GetNextPlatformLength()]++;
+            Assert.InRange(counts[2], 850, 1150);
+            Assert.InRange(counts[4], 850, 1150);
+            Assert.InRange(counts[6], 1850, 2150);
         }
 
         [Fact]
@@ -133,18 +129,8 @@ namespace Tests
         {
             EngineHost.Reset();
             var pool = new GameObject("Pool").AddComponent<ObjectPool>();
-            var output = new StringWriter();
-            var previous = System.Console.Out;
-            System.Console.SetOut(output);
-            try
-            {
-                Assert.Null(pool.Spawn<Camera>(EngineHost.CreatePrefab("Plain")));
-            }
-            finally
-            {
-                System.Console.SetOut(previous);
-            }
-            Assert.Contains("[Error] Can't find component", output.ToString());
+            string log = ConsoleCapture.Run(() => Assert.Null(pool.Spawn<Camera>(EngineHost.CreatePrefab("Plain"))));
+            Assert.Contains("[Error] Can't find component", log);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace Tests
         private class Probe : MonoBehaviour { }
 
         [Fact]
-        public void ListQueries_NullPredicateMatchesNothing_EmptyListIsVacuouslyAll()
+        public void ListHelpers_NullPredicateMatchesNothing_EmptyListIsVacuouslyAll_AddUniqueSkipsDuplicates()
         {
             var list = new List<int> { 1, 2, 3, 4 };
             Assert.Equal(2, list.Count(i => i % 2 == 0));
@@ -28,6 +28,9 @@ namespace Tests
             Assert.True(empty.All(i => false));
             Assert.False(empty.Any(i => true));
             Assert.Equal(0, empty.FirstOrDefault());
+
+            var unique = new List<string> { "x" }.AddUnique("x").AddUnique("y");
+            Assert.Equal(new[] { "x", "y" }, unique);
         }
 
         [Fact]
@@ -60,14 +63,6 @@ namespace Tests
         }
 
         [Fact]
-        public void AddUnique_AddsOnlyMissingValues()
-        {
-            var list = new List<string> { "x" };
-            list.AddUnique("x").AddUnique("y");
-            Assert.Equal(new[] { "x", "y" }, list);
-        }
-
-        [Fact]
         public void ActivateDeactivate_FlipStateAndIgnoreNullOrDestroyedObjects()
         {
             EngineHost.Reset();
@@ -93,7 +88,9 @@ namespace Tests
             Object.DestroyImmediate(dead.gameObject);
             Assert.False(live.Destroyed());
             Assert.True(dead.Destroyed());
-            Assert.False(new object().IsDestroyed());
+            Assert.False(live.gameObject.IsDestroyed());
+            Assert.True(dead.gameObject.IsDestroyed());
+            Assert.False(((object)null).IsDestroyed());
         }
 
         [Fact]

@@ -146,9 +146,12 @@ namespace UnityEngine.Purchasing
 
             public T GetExtension<T>() where T : IStoreExtension => this is T t ? t : default(T);
 
+            /// <summary>Delivers again the paid products that are not consumed, as the App Store does.</summary>
             public void RestoreTransactions(Action<bool> callback)
             {
-                Console.WriteLine("[UnityIAP] RestoreTransactions: nothing to restore");
+                var owned = products.all.Where(p => p.hasReceipt && p.definition.type != ProductType.Consumable).ToArray();
+                Console.WriteLine("[UnityIAP] RestoreTransactions: " + (owned.Length == 0 ? "nothing to restore" : owned.Length + " restored"));
+                foreach (var product in owned) listener.ProcessPurchase(new PurchaseEventArgs(product));
                 callback?.Invoke(true);
             }
         }

@@ -167,14 +167,31 @@ namespace UnityEngine
             foreach (var child in go.tr.children.ToArray()) if (child.go.activeSelf) Deactivate(child.go);
         }
 
+        private static readonly HashSet<GameObject> switching = new HashSet<GameObject>();
+
+        /// <summary>As in Unity, an object inside a hierarchy that is being switched on or off cannot be switched meanwhile.</summary>
         internal static void SetActive(GameObject go, bool value)
         {
             if (go.activeSelfFlag == value) return;
+            for (var t = go.tr; !(t is null); t = t.parentT)
+                if (switching.Contains(t.go))
+                {
+                    Debug.LogError("GameObject is already being activated or deactivated.");
+                    return;
+                }
             bool before = ActiveLive(go);
             go.activeSelfFlag = value;
             bool after = ActiveLive(go);
-            if (!before && after) Activate(go);
-            else if (before && !after) Deactivate(go);
+            switching.Add(go);
+            try
+            {
+                if (!before && after) Activate(go);
+                else if (before && !after) Deactivate(go);
+            }
+            finally
+            {
+                switching.Remove(go);
+            }
         }
 
         internal static void EnabledChanged(Behaviour b)

@@ -13,6 +13,7 @@ using CalsaLio.Economy;
 using CalsaLio.Save;
 using CalsaLio.Score;
 using CalsaLio.Statistics.API;
+using CalsaLio.Statistics.Implementation.Signals;
 using CalsaLio.Utils.Extensions;
 using JetBrains.Annotations;
 using strange.extensions.injector.api;
@@ -193,6 +194,15 @@ namespace CalsaLio.API
             }
 
             analyticsService.LogEvent(analyticsEvent);
+        }
+
+        /// <summary>
+        /// Counts a player tap in the lifetime statistics.
+        /// </summary>
+        [PublicAPI]
+        public static void RegisterTap()
+        {
+            injectionBinder.GetInstance<TapSignal>().Dispatch();
         }
 
         [PublicAPI]

@@ -33,9 +33,18 @@ namespace CalsaLio.Analytics.Models
             gameContinue.AddListener(OnGameContinue);
         }
 
+        /// <summary>
+        /// The offer shows both its buttons at once.
+        /// </summary>
         private void OnContinueStart()
         {
-            analytics.LogEvent(factory.CreateEvent(AnalyticsCategory.Gameplay.Continue.CONTINUE_BUTTON_SHOWN)
+            LogShown(AnalyticsCategory.Gameplay.Continue.CONTINUE_BUTTON_SHOWN);
+            LogShown(AnalyticsCategory.Gameplay.Continue.NO_THANKS_BUTTON_SHOWN);
+        }
+
+        private void LogShown(string eventName)
+        {
+            analytics.LogEvent(factory.CreateEvent(eventName)
                 .ST1(AnalyticsCategory.GAMEPLAY)
                 .ST2(AnalyticsCategory.Gameplay.CONTINUE));
         }

@@ -8,6 +8,7 @@ using CalsaLio.Economy;
 using CalsaLio.Leaderboards;
 using CalsaLio.Profile;
 using CalsaLio.Purchases.API;
+using CalsaLio.Purchases.Commands;
 using CalsaLio.Purchases.Implementation;
 using CalsaLio.Purchases.Implementation.Signals;
 using CalsaLio.Purchases.Implementation.Signals.IOS;
@@ -64,6 +65,10 @@ namespace CalsaLio.Core.ContextBinding
             BindSignal<OnRestoreClickSignal>();
             BindSignal<OnRestoreClickAfterRestoreSignal>();
             injectionBinder.Bind<IPurchasesModel>().To<PurchasesModel>().ToSingleton().CrossContext();
+            // A bought or restored product is granted, whichever screen is open.
+            commandBinder.Bind<OnPurchaseSuccessSignal>().To<ProceedProductCommand>();
+            commandBinder.Bind<OnGPPurchaseRestoreSignal>().To<ProceedProductCommand>();
+            commandBinder.Bind<OnIOSRestoreCompleteSignal>().To<ProceedProductCommand>();
 
             injectionBinder.Bind<IGameEndModel>().To<GameEndModel>().ToSingleton().CrossContext();
         }

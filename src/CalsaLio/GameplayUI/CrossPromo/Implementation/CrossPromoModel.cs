@@ -1,4 +1,3 @@
-using System.Linq;
 using CalsaLio.GameplayUI.CrossPromo.API;
 using CalsaLio.Utils.Extensions;
 using JetBrains.Annotations;
@@ -70,16 +69,9 @@ namespace CalsaLio.GameplayUI.CrossPromo.Implementation
 
         private void ChooseGame()
         {
-            // The first pick takes the head of the list and does not skip this app's own bundle;
-            // later picks rotate.
-            if (GameData == null)
-            {
-                GameData = crossPromoConfig.Games.FirstOrDefault();
-            }
-            else
-            {
-                GameData = GetNextGame();
-            }
+            // The first pick starts at the head of the list; like later picks, it skips this app's
+            // own bundle.
+            GameData = GetNextGame();
         }
 
         private void PrepareGame()
@@ -106,8 +98,8 @@ namespace CalsaLio.GameplayUI.CrossPromo.Implementation
 
             // This is the highest valid index, not the count; for 3 games it is 2.
             var gamesCount = gamesList.Count - 1;
-            // Gives -1 when the current game is no longer in a reloaded list, and NextIndex then
-            // restarts at 0.
+            // Gives -1 before the first pick or when the current game is no longer in a reloaded
+            // list, and NextIndex then restarts at 0.
             var gameIndex = gamesList.IndexOf(GameData);
 
             gameIndex = NextIndex(gameIndex, gamesCount);

@@ -84,6 +84,7 @@ namespace H.Games.KeepJumping.Cameras
             if (cameraSettingIndex == cameraSettings.Count - 1)
             {
                 cameraSettingIndex = 0;
+                SetTransformRotation();
                 return;
             }
 
@@ -96,6 +97,7 @@ namespace H.Games.KeepJumping.Cameras
             if (cameraSettingIndex == 0)
             {
                 cameraSettingIndex = cameraSettings.Count - 1;
+                SetTransformRotation();
                 return;
             }
 

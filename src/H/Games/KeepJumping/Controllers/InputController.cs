@@ -1,4 +1,5 @@
 using System;
+using CalsaLio.API;
 using H.Games.KeepJumping.Utilities;
 using UnityEngine;
 using UnityEngine.EventSystems;
@@ -20,6 +21,7 @@ namespace H.Games.KeepJumping.Controllers
                 return;
             }
 
+            HApi.RegisterTap();
             // The player turns before OnTap listeners run, so the starting tap also turns the
             // player.
             GameMaster.Player.Movement.Turn();

@@ -10,7 +10,7 @@ namespace H.Games.KeepJumping.Extensions
         /// </summary>
         public static bool IsDestroyed(this object obj)
         {
-            return obj == null && !object.ReferenceEquals(obj, null);
+            return obj is Object unityObject && unityObject == null;
         }
 
         /// <summary>

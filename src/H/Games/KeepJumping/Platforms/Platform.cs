@@ -131,10 +131,10 @@ namespace H.Games.KeepJumping.Platforms
         protected void Hide()
         {
             OnHide?.Invoke();
-            gameObject.Deactivate();
-            // The ring is returned to the pool separately so it is not left parented to a pooled
-            // platform.
+            // The ring is returned to the pool separately, before the platform is deactivated,
+            // while it can still be found among the active children.
             DespawnJumpRIng();
+            gameObject.Deactivate();
             KeepJumpingSingleton<ObjectPool>.Instance.Despawn(gameObject);
         }
 

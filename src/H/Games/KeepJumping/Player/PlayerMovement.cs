@@ -425,7 +425,7 @@ namespace H.Games.KeepJumping.Player
 
         private Platform GetPlatfotm(Vector3 position)
         {
-            if (Physics.Raycast(position, Vector3.down,
+            if (Physics.Raycast(position + Vector3.up * 10f, Vector3.down,
                 out RaycastHit hitInfo, float.MaxValue, LayerConverter.GetLayerMask(LayerType.Platform)))
             {
                 return hitInfo.transform.GetComponent<Platform>();

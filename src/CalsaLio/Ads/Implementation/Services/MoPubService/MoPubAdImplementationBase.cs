@@ -53,7 +53,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             }
         }
         
-        private Coroutine requestCoroutine;
+        private readonly HashSet<string> pendingRequests = new HashSet<string>();
         protected readonly AdsPlacementsStatus adsPlacementsStatus;
         public event UnityAction<AdResultData> OnAdComplete;
 
@@ -130,14 +130,14 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
         }
         
         /// <summary>
-        /// At most one request waits at a time; further calls are dropped while one is pending. Any
-        /// negative delay means the default of 3 s.
+        /// At most one request per ad unit waits at a time; further calls for it are dropped while
+        /// one is pending. Any negative delay means the default of 3 s.
         /// </summary>
         protected void RequestAd(string adUnitID, float secondsToWait = -1f)
         {
-            if (requestCoroutine != null) return;
+            if (!pendingRequests.Add(adUnitID)) return;
             float waitTime = secondsToWait >= 0f ? secondsToWait : DELAY_BETWEEN_FAILED_REQUESTS;
-            requestCoroutine = CoroutineManager.StartCoroutine(RequestVideoAd(adUnitID, waitTime));
+            CoroutineManager.StartCoroutine(RequestVideoAd(adUnitID, waitTime));
         }
 
         private IEnumerator RequestVideoAd(string adUnitID, float secondsToWait)
@@ -145,7 +145,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             yield return new WaitForSeconds(secondsToWait);
             Debug.LogFormat("[MoPubAdImplementationBase] Request ad {0}", adUnitID);
             // Cleared before the request, so a failure raised during it can schedule a new retry.
-            requestCoroutine = null;
+            pendingRequests.Remove(adUnitID);
             RequestMoPubAd(adUnitID);
         }
 
