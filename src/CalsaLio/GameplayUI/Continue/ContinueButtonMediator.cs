@@ -1,6 +1,4 @@
 using CalsaLio.Ads.API.Signals;
-using CalsaLio.Core.Signals;
-using CalsaLio.Strange;
 
 namespace CalsaLio.GameplayUI.Continue
 {
@@ -8,36 +6,9 @@ namespace CalsaLio.GameplayUI.Continue
     /// Shown while the continue is offered. A click shows the custom rewarded ad, and a finished
     /// ad continues the game.
     /// </summary>
-    public class ContinueButtonMediator : HButtonMediator<ContinueButton>
+    public class ContinueButtonMediator : ContinueOfferButtonMediator<ContinueButton>
     {
-        [Inject] private OnContinueStartSignal continueStart;
-        [Inject] private GameContinueSignal gameContinue;
-        [Inject] private GameEndSignal gameEnd;
-        [Inject] private GameRestartSignal gameRestart;
         [Inject] private ShowCustomAdSignal showCustomAd;
-
-        public override void OnRegister()
-        {
-            base.OnRegister();
-
-            continueStart.AddListener(Show);
-            gameContinue.AddListener(Hide);
-            gameEnd.AddListener(Hide);
-            gameRestart.AddListener(Hide);
-
-            // Starts hidden; it only matters during the continue offer.
-            view.Hide(false);
-        }
-
-        public override void OnRemove()
-        {
-            base.OnRemove();
-
-            continueStart.RemoveListener(Show);
-            gameContinue.RemoveListener(Hide);
-            gameEnd.RemoveListener(Hide);
-            gameRestart.RemoveListener(Hide);
-        }
 
         protected override void OnClick()
         {
