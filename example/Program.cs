@@ -113,7 +113,7 @@ namespace Example
         public static strange.extensions.injector.api.IInjectionBinder Binder()
             => ((CoreContext)UnityEngine.Object.FindObjectOfType<CoreContextView>().context).injectionBinder;
 
-        /// <summary>Score, best, games played, soft currency, player, time scale, camera background, active buttons and windows.</summary>
+        /// <summary>Score, best, games played, soft currency, player, time scale, shown texts, camera background, active buttons and windows.</summary>
         public static string State()
         {
             var lines = new List<string>
@@ -128,6 +128,12 @@ namespace Example
                 lines.Add(string.Format(CultureInfo.InvariantCulture, "player ({0:0.##}, {1:0.##}, {2:0.##}) {3}", p.x, p.y, p.z, player.IsDead ? "dead" : "alive"));
             }
             lines.Add("time scale " + Time.timeScale.ToString(CultureInfo.InvariantCulture));
+            var texts = new List<string>();
+            foreach (var text in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Text>())
+                if (text.isActiveAndEnabled && !string.IsNullOrEmpty(text.text)
+                    && text.GetComponentInParent<UnityEngine.UI.Button>() == null && text.GetComponentInParent<UnityEngine.UI.Toggle>() == null)
+                    texts.Add(text.name + " \"" + text.text + "\"");
+            lines.Add("texts: " + (texts.Count > 0 ? string.Join(", ", texts) : "none"));
             if (Camera.main != null) lines.Add("camera background " + Camera.main.backgroundColor);
             var buttons = new List<string>();
             foreach (var button in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>())

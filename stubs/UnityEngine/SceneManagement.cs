@@ -31,11 +31,6 @@ namespace UnityEngine.SceneManagement
         public override int GetHashCode() => handle;
     }
 
-    /// <summary>What an asynchronous scene operation returns; nothing here waits on it.</summary>
-    public class AsyncOperation : YieldInstruction
-    {
-    }
-
     public static class SceneManager
     {
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
@@ -78,5 +73,13 @@ namespace UnityEngine.SceneManagement
             sceneLoaded = null;
             sceneUnloaded = null;
         }
+    }
+}
+
+namespace UnityEngine
+{
+    /// <summary>What an asynchronous scene operation returns; nothing here waits on it.</summary>
+    public class AsyncOperation : YieldInstruction
+    {
     }
 }
