@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -30,11 +29,6 @@ namespace Tests
 
         /// <summary>A restart and a round without taps until the player has fallen.</summary>
         private static readonly string[] NextRound = { "click RestartButton", "wait 1", "tap", "wait 4" };
-
-        private static void Start(bool editor = false, bool keepData = false)
-        {
-            GameRun.Start(editor: editor, keepData: keepData);
-        }
 
         private static T Get<T>() => GameRun.Get<T>();
 
@@ -68,7 +62,7 @@ namespace Tests
         [InlineData(true, "mopub")]
         public void Providers_EditorSimulatesAdsWithItsOverlayADeviceUsesMoPub(bool device, string provider)
         {
-            Start(editor: !device);
+            GameRun.Start(editor: !device);
             Assert.Equal(provider, Get<IFullscreenAdsProviderService>().ProviderID);
             Assert.Equal(device, GameObject.Find("Core").transform.Find("EditorAdView") == null);
         }
@@ -87,7 +81,7 @@ namespace Tests
             EngineHost.ResourcesPath = copy;
             try
             {
-                Start();
+                GameRun.Start();
                 Assert.IsType<MockFullscreenAdsService>(Get<IFullscreenAdsProviderService>());
                 Assert.IsType<MockBannerAdsService>(Get<IBannerAdsProviderService>());
             }
@@ -100,7 +94,7 @@ namespace Tests
         [Fact]
         public void DeathAd_NoneBeforeTheThresholds()
         {
-            Start();
+            GameRun.Start();
             var output = GameRun.Run(FirstRound.Concat(new[] { "click NoThanksButton" }).Concat(NextRound.Take(2)).ToArray());
             Assert.Equal(1, Get<ISessionStatistics>().DeathsCount);
             Assert.DoesNotContain("ShowInterstitialAd", output);
@@ -109,7 +103,7 @@ namespace Tests
         [Fact]
         public void DeathAd_ShownAtTheGameEndOnceTheThresholdsArePassed()
         {
-            Start();
+            GameRun.Start();
             GameRun.Run(FirstRound.Concat(new[] { "click NoThanksButton" }).Concat(NextRound).ToArray());
             var output = GameRun.Run("click NoThanksButton");
             Assert.Contains("[MoPub] ShowInterstitialAd death-android", output);
@@ -123,7 +117,7 @@ namespace Tests
         [Fact]
         public void RestartAd_ShownAtTheRestartOnceTheThresholdsArePassed()
         {
-            Start();
+            GameRun.Start();
             Config<InterstitialAdsConfig>("{\"isDeathAdEnabled\": false}");
             GameRun.Run(FirstRound.Concat(new[] { "click NoThanksButton" }).Concat(NextRound).Concat(new[] { "click NoThanksButton" }).ToArray());
             var output = GameRun.Run("click RestartButton");
@@ -136,7 +130,7 @@ namespace Tests
         [InlineData("AdSkipped", false)]
         public void CustomRewardedAd_ReportsWhetherItWasWatchedToTheEnd(string button, bool expected)
         {
-            Start(editor: true);
+            GameRun.Start(editor: true);
             var reports = new List<bool>();
             HApi.ShowCustomRewardAd(reports.Add);
             GameRun.Run("click " + button, "wait 1");
@@ -146,7 +140,7 @@ namespace Tests
         [Fact]
         public void EditorOverlay_ButtonsCompleteTheContinueAd()
         {
-            Start(editor: true);
+            GameRun.Start(editor: true);
             GameRun.Run(FirstRound);
             Assert.Contains("ContinueButton", GameRun.Run("state"));
             Assert.Contains("AdFinished", GameRun.Run("click ContinueButton", "state"));
@@ -159,7 +153,7 @@ namespace Tests
         [Fact]
         public void LoadingOverlayAndMusic_FollowTheAdAndTheOverlayGoesAfterThreeSecondsAtTheLatest()
         {
-            Start(editor: true);
+            GameRun.Start(editor: true);
             var music = Get<IAudioSettingsModel>();
             GameRun.Run(FirstRound.Concat(new[] { "click ContinueButton", "wait 2.5" }).ToArray());
             Assert.True(LoaderShown);
@@ -177,7 +171,7 @@ namespace Tests
         [Fact]
         public void Banner_ShownOutsideGameplayAndTheFittedElementMakesRoomForIt()
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             Assert.Equal(Screen.safeArea.y + 50f * DeviceDisplay.ScaleFactor, Fitted, 3);
             Assert.Contains("[MoPub] DestroyBanner banner-android", GameRun.Run("tap"));
@@ -187,7 +181,7 @@ namespace Tests
         [Fact]
         public void RemoveAds_InterstitialsCompleteWithoutShowingAndTheBannerGoes()
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             var completions = Completions();
             Get<IAdsEnabledModel>().EnableAds(false);
@@ -197,7 +191,7 @@ namespace Tests
             Assert.DoesNotContain("CreateBanner", output);
             Assert.Equal(AdResult.Finished, Assert.Single(completions, c => c.placement == AdPlacement.Death).result);
             Assert.Equal(1, Get<ISessionStatistics>().InterstitialAdsCount);
-            Start(keepData: true);
+            GameRun.Start(keepData: true);
             Assert.False(Get<IAdsEnabledModel>().IsAdsEnabled);
         }
 
@@ -209,7 +203,7 @@ namespace Tests
         [InlineData(true, true, true)]
         public void RemoveAds_RewardedAdsCompleteAtOnceOnlyWhenTheConfigTiesThemToIt(bool includeRewarded, bool adsEnabled, bool shown)
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             Config<RemoveAdsConfig>("{\"includeRewardedAds\": " + includeRewarded.ToString().ToLowerInvariant() + "}");
             Get<IAdsEnabledModel>().EnableAds(adsEnabled);
@@ -233,7 +227,7 @@ namespace Tests
         [InlineData(0, 20f, 2, 99f, "{\"isDeathAdEnabled\": false}", false)]
         public void DeathAd_NeedsTheSecondsAndDeathsSinceTheLastAd(int adsBefore, float seconds, int deaths, float rewardedSeconds, string config, bool shown)
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             Config<InterstitialAdsConfig>(config);
             for (int i = 0; i < adsBefore; i++) Get<OnAdCompleteSignal>().Dispatch(new AdResultData(AdPlacement.Restart, AdResult.Finished, "test"));
@@ -256,7 +250,7 @@ namespace Tests
         [InlineData(AdPlacement.Banner, null)]
         public void MoPub_RoutesEachPlacementToItsAdUnitAndReportsTheAskedPlacement(AdPlacement placement, string shows)
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             var service = Get<IFullscreenAdsProviderService>();
             var completions = new List<AdResultData>();
@@ -274,7 +268,7 @@ namespace Tests
         [InlineData("OnRewardedVideoFailedEvent", "rewarded-android", AdPlacement.Custom, "RequestRewardedVideo rewarded-android")]
         public void MoPub_AFailedLoadIsRequestedAgainAfterThreeSeconds(string failure, string unit, AdPlacement placement, string request)
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             var service = Get<IFullscreenAdsProviderService>();
             GameRun.Capture(() => Raise(failure, unit, "no fill"));
@@ -287,7 +281,7 @@ namespace Tests
         [Fact]
         public void MoPub_RewardedAdFinishesOnlyWhenTheRewardCallbackCameBetweenShowAndClose()
         {
-            Start();
+            GameRun.Start();
             GameRun.Run("wait 1");
             var completions = new List<AdResultData>();
             Get<IFullscreenAdsProviderService>().OnAdComplete += completions.Add;

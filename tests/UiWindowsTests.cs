@@ -44,10 +44,7 @@ namespace Tests
             public string name = "none";
         }
 
-        /// <summary>
-        /// A new program start and its first second; the purchases model keeps its store in statics,
-        /// which a new process has empty.
-        /// </summary>
+        /// <summary>A new program start and its first second.</summary>
         private static void Start(string platform = null, bool editor = false, bool keepData = false)
         {
             GameRun.Start(platform, editor, keepData);
