@@ -113,7 +113,7 @@ namespace Example
         public static strange.extensions.injector.api.IInjectionBinder Binder()
             => ((CoreContext)UnityEngine.Object.FindObjectOfType<CoreContextView>().context).injectionBinder;
 
-        /// <summary>Score, best, games played, soft currency, player, time scale, shown texts, camera background, active buttons and windows.</summary>
+        /// <summary>Score, best, games played, soft currency, player, time scale, shown texts, camera and skybox background, active buttons and windows.</summary>
         public static string State()
         {
             var lines = new List<string>
@@ -135,6 +135,7 @@ namespace Example
                     texts.Add(text.name + " \"" + text.text + "\"");
             lines.Add("texts: " + (texts.Count > 0 ? string.Join(", ", texts) : "none"));
             if (Camera.main != null) lines.Add("camera background " + Camera.main.backgroundColor);
+            if (Scenes.Skybox != null) lines.Add("background " + Scenes.Skybox.GetColor("_Tint"));
             var buttons = new List<string>();
             foreach (var button in UnityEngine.Object.FindObjectsOfType<UnityEngine.UI.Button>())
                 if (button.isActiveAndEnabled && button.interactable) buttons.Add(button.name);

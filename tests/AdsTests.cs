@@ -197,6 +197,7 @@ namespace Tests
 
         // ---- the rules they rest on ----
 
+        /// <summary>The game's fullscreen callers resolve IFullscreenAdsModel, which is the remove-ads gate.</summary>
         [Theory]
         [InlineData(false, false, true)]
         [InlineData(true, false, false)]
@@ -208,7 +209,7 @@ namespace Tests
             Config<RemoveAdsConfig>("{\"includeRewardedAds\": " + includeRewarded.ToString().ToLowerInvariant() + "}");
             Get<IAdsEnabledModel>().EnableAds(adsEnabled);
             var completions = Completions();
-            var output = GameRun.Capture(() => Assert.True(Get<IAdsEnabledModel>().TryShowAd(AdPlacement.Currency)));
+            var output = GameRun.Capture(() => Assert.True(Get<IFullscreenAdsModel>().TryShowAd(AdPlacement.Currency)));
             Assert.Equal(!shown, completions.Count == 1);
             Assert.Equal(shown, output.Contains("ShowRewardedVideo rewarded-android"));
             GameRun.Run("wait 0.1");

@@ -62,7 +62,7 @@ namespace Tests
             Assert.False(GameMaster.Player.IsDead);
             Assert.Equal(1f, Time.timeScale);
             Assert.True(Shown("PauseButton"));
-            Assert.False(Shown("ContinueButton") || Shown("NoThanksButton"));
+            Assert.False(Shown("ContinueButton") || Shown("NoThanksButton") || Shown("QuitButton"));
             Assert.Equal(3, GameRun.Get<IScoreModel>().CurrentScore);
 
             float z = GameMaster.Player.transform.position.z;

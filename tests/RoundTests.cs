@@ -173,6 +173,19 @@ namespace Tests
             Assert.Equal((3 + points).ToString(), Text(nameof(CurrentScoreView)));
         }
 
+        /// <summary>A jump that falls short pays no bonus, and none is left for the walking steps after a continue.</summary>
+        [Fact]
+        public void JumpAndScoring_AnEarlyTapFallsIntoTheGap_AndAfterAContinueWalkingStepsScoreNothing()
+        {
+            StartAndJumpTheFirstGap();
+            Play(6, () => Player.IsDead, reach: 0.6f);
+            Assert.Equal(3, Score);
+
+            GameRun.Run("wait 2", "click ContinueButton", "wait 1.5", "tap", "wait 2");
+            Assert.False(Player.IsDead);
+            Assert.Equal(3, Score);
+        }
+
         [Fact]
         public void Tutorial_TheFirstRingSlowsTimeAndPromptsTheJump_TheEndMarkerSavesTheTutorialFlag()
         {

@@ -9,6 +9,7 @@ namespace CalsaLio.GameplayUI
     public class QuitButtonMediator : HButtonMediator<QuitButton>
     {
         [Inject] private GameStartSignal gameStart { get; set; }
+        [Inject] private GameContinueSignal gameContinue { get; set; }
         [Inject] private GameRestartSignal gameRestart { get; set; }
         [Inject] private GameLostSignal gameLost { get; set; }
         [Inject] private WindowFactory windowFactory { get; set; }
@@ -17,8 +18,9 @@ namespace CalsaLio.GameplayUI
         {
             base.OnRegister();
 
-            // Hidden during play and shown again on restart or loss.
+            // Hidden during play, a continued one too, and shown again on restart or loss.
             gameStart.AddListener(Hide);
+            gameContinue.AddListener(Hide);
             gameRestart.AddListener(Show);
             gameLost.AddListener(Show);
 
@@ -31,6 +33,7 @@ namespace CalsaLio.GameplayUI
             base.OnRemove();
 
             gameStart.RemoveListener(Hide);
+            gameContinue.RemoveListener(Hide);
             gameRestart.RemoveListener(Show);
             gameLost.RemoveListener(Show);
         }

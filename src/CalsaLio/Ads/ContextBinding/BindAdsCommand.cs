@@ -31,9 +31,11 @@ namespace CalsaLio.Ads.ContextBinding
             injectionBinder.Bind<ShowCustomAdSignal>().ToSingleton().CrossContext();
 
             BindProviders();
-            injectionBinder.Bind<IFullscreenAdsModel>().To<FullscreenAdsModel>().ToSingleton().CrossContext();
-            injectionBinder.Bind<IBannerAdsModel>().To<BannerAdsModel>().ToSingleton().CrossContext();
+            injectionBinder.Bind<FullscreenAdsModel>().ToSingleton().CrossContext();
+            injectionBinder.Bind<BannerAdsModel>().ToSingleton().CrossContext();
             injectionBinder.Bind<IAdsEnabledModel>().To<AdsEnabledModel>().ToSingleton().CrossContext();
+            // Fullscreen callers go through the remove-ads gate, which wraps FullscreenAdsModel.
+            injectionBinder.Bind<IFullscreenAdsModel>().ToValue(injectionBinder.GetInstance<IAdsEnabledModel>()).CrossContext();
             injectionBinder.Bind<BannerPhaseModel>().ToSingleton().CrossContext();
 
             commandBinder.Bind<ShowCustomAdSignal>().To<ShowCustomAdCommand>();

@@ -20,8 +20,8 @@ namespace CalsaLio.Core.Commands
         [Inject] private IEconomyStatistics economyStatistics;
         [Inject] private IGameEndModel gameEndModel;
         [Inject] private IAdsEnabledModel adsEnabledModel;
-        [Inject] private IFullscreenAdsModel fullscreenAdsModel;
-        [Inject] private IBannerAdsModel bannerAdsModel;
+        [Inject] private FullscreenAdsModel fullscreenAdsModel;
+        [Inject] private BannerAdsModel bannerAdsModel;
         [Inject] private BannerPhaseModel bannerPhaseModel;
         [Inject] private IPurchasesModel purchasesModel;
         [Inject] private IChromakeyModel chromakeyModel;

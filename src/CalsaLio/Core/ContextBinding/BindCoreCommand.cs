@@ -17,6 +17,7 @@ using CalsaLio.Statistics.API;
 using CalsaLio.Statistics.Implementation;
 using CalsaLio.Statistics.Implementation.Signals;
 using CalsaLio.Strange;
+using CalsaLio.Strange.Audio;
 using CalsaLio.Windows;
 using CalsaLio.Windows.Factory;
 
@@ -44,6 +45,9 @@ namespace CalsaLio.Core.ContextBinding
 
             injectionBinder.Bind<IWindowModel>().To<WindowModel>().ToSingleton().CrossContext();
             injectionBinder.Bind<WindowFactory>().ToSingleton().CrossContext();
+            mediationBinder.BindView<CloseWindowButton>()
+                .ToMediator<CloseWindowButtonMediator>()
+                .ToMediator<HButtonSoundMediator>();
 
             injectionBinder.Bind<IDevCustomActionsModel>().To<DevCustomActionsModel>().ToSingleton().CrossContext();
             injectionBinder.Bind<IChromakeyModel>().To<ChromakeyModel>().ToSingleton().CrossContext();

@@ -1,6 +1,7 @@
 namespace CalsaLio.Purchases.Implementation.RestorePurchases
 {
 	using API;
+	using Signals.IOS;
 	using Strange;
 	using UnityEngine;
 	using Utils;
@@ -10,17 +11,51 @@ namespace CalsaLio.Purchases.Implementation.RestorePurchases
 		[Inject]
 		private IPurchasesModel purchasesModel;
 
+		[Inject]
+		private OnRestoreClickSignal restoreClick;
+
+		[Inject]
+		private OnRestoreClickAfterRestoreSignal restoreClickAfterRestore;
+
+		[Inject]
+		private OnIOSRestoreCompleteSignal restoreComplete;
+
+		private bool isRestored;
+
 
 		public override void OnRegister()
 		{
 			base.OnRegister();
+			restoreComplete.AddListener(OnRestoreComplete);
 			TryShow();
+		}
+
+
+		public override void OnRemove()
+		{
+			base.OnRemove();
+			restoreComplete.RemoveListener(OnRestoreComplete);
 		}
 
 
 		protected override void OnClick()
 		{
+			if (isRestored)
+			{
+				restoreClickAfterRestore.Dispatch();
+			}
+			else
+			{
+				restoreClick.Dispatch();
+			}
+
 			purchasesModel.RestorePurchases();
+		}
+
+
+		private void OnRestoreComplete(ProductInfo productInfo)
+		{
+			isRestored = true;
 		}
 
 

@@ -351,6 +351,7 @@ namespace H.Games.KeepJumping.Player
                 playerBehaviour.KillPlayer();
                 RespawnPosition = SetPositionAfterDeath(playerTransform.position);
                 jump = false;
+                precision = BonusType.DEFAULT;
                 return false;
             }
 
