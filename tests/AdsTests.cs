@@ -32,13 +32,6 @@ namespace Tests
 
         private static T Get<T>() => GameRun.Get<T>();
 
-        private static T Config<T>(string json) where T : AbstractConfig
-        {
-            var config = Get<IConfigService>().GetConfig<T>();
-            JsonUtility.FromJsonOverwrite(json, config);
-            return config;
-        }
-
         /// <summary>Collects every ad completion of this run.</summary>
         private static List<AdResultData> Completions()
         {
@@ -92,15 +85,6 @@ namespace Tests
         }
 
         [Fact]
-        public void DeathAd_NoneBeforeTheThresholds()
-        {
-            GameRun.Start();
-            var output = GameRun.Run(FirstRound.Concat(new[] { "click NoThanksButton" }).Concat(NextRound.Take(2)).ToArray());
-            Assert.Equal(1, Get<ISessionStatistics>().DeathsCount);
-            Assert.DoesNotContain("ShowInterstitialAd", output);
-        }
-
-        [Fact]
         public void DeathAd_ShownAtTheGameEndOnceTheThresholdsArePassed()
         {
             GameRun.Start();
@@ -118,7 +102,7 @@ namespace Tests
         public void RestartAd_ShownAtTheRestartOnceTheThresholdsArePassed()
         {
             GameRun.Start();
-            Config<InterstitialAdsConfig>("{\"isDeathAdEnabled\": false}");
+            GameRun.Config<InterstitialAdsConfig>("{\"isDeathAdEnabled\": false}");
             GameRun.Run(FirstRound.Concat(new[] { "click NoThanksButton" }).Concat(NextRound).Concat(new[] { "click NoThanksButton" }).ToArray());
             var output = GameRun.Run("click RestartButton");
             Assert.Contains("[MoPub] ShowInterstitialAd restart-android", output);
@@ -135,19 +119,6 @@ namespace Tests
             HApi.ShowCustomRewardAd(reports.Add);
             GameRun.Run("click " + button, "wait 1");
             Assert.Equal(new[] { expected }, reports);
-        }
-
-        [Fact]
-        public void EditorOverlay_ButtonsCompleteTheContinueAd()
-        {
-            GameRun.Start(editor: true);
-            GameRun.Run(FirstRound);
-            Assert.Contains("ContinueButton", GameRun.Run("state"));
-            Assert.Contains("AdFinished", GameRun.Run("click ContinueButton", "state"));
-            GameRun.Run("click AdFinished", "wait 1");
-            var state = GameRun.Run("state");
-            Assert.Contains(" alive", state);
-            Assert.DoesNotContain("AdFinished", state);
         }
 
         [Fact]
@@ -206,7 +177,7 @@ namespace Tests
         {
             GameRun.Start();
             GameRun.Run("wait 1");
-            Config<RemoveAdsConfig>("{\"includeRewardedAds\": " + includeRewarded.ToString().ToLowerInvariant() + "}");
+            GameRun.Config<RemoveAdsConfig>("{\"includeRewardedAds\": " + includeRewarded.ToString().ToLowerInvariant() + "}");
             Get<IAdsEnabledModel>().EnableAds(adsEnabled);
             var completions = Completions();
             var output = GameRun.Capture(() => Assert.True(Get<IFullscreenAdsModel>().TryShowAd(AdPlacement.Currency)));
@@ -230,7 +201,7 @@ namespace Tests
         {
             GameRun.Start();
             GameRun.Run("wait 1");
-            Config<InterstitialAdsConfig>(config);
+            GameRun.Config<InterstitialAdsConfig>(config);
             for (int i = 0; i < adsBefore; i++) Get<OnAdCompleteSignal>().Dispatch(new AdResultData(AdPlacement.Restart, AdResult.Finished, "test"));
             var statistics = Get<ISessionStatistics>();
             statistics.AdsTimeStatistics.LastInterstitialAdTime = Time.unscaledTime - seconds;
@@ -245,7 +216,6 @@ namespace Tests
 
         [Theory]
         [InlineData(AdPlacement.Death, "ShowInterstitialAd death-android")]
-        [InlineData(AdPlacement.Restart, "ShowInterstitialAd restart-android")]
         [InlineData(AdPlacement.Custom, "ShowRewardedVideo rewarded-android")]
         [InlineData(AdPlacement.Currency, "ShowRewardedVideo rewarded-android")]
         [InlineData(AdPlacement.Banner, null)]

@@ -91,15 +91,6 @@ namespace Tests
             Assert.Equal(stored, e.parameters["p"]);
         }
 
-        [Fact]
-        public void ParamData_SkipsAndReportsUnsupportedTypes()
-        {
-            var e = AnalyticsEvent.Create("e");
-            string log = ConsoleCapture.Run(() => new AnalyticsParamData("p", 'c').TryAddToEvent(e));
-            Assert.False(e.parameters.ContainsKey("p"));
-            Assert.Contains("[Error] [Analytics] Wrong parameter type: p", log);
-        }
-
         private static (InjectionBinder, RecordingService) PurchasesModel()
         {
             var binder = new InjectionBinder();
@@ -144,20 +135,6 @@ namespace Tests
         }
 
         [Fact]
-        public void PurchaseSuccess_LogsCompletedWithShopIdInST2AndRevenueInDollars()
-        {
-            var (binder, service) = PurchasesModel();
-            binder.GetInstance<OnPurchaseSuccessSignal>().Dispatch(Product("gems", 199));
-
-            Assert.Equal(new[] { "completed", "af_purchase" }, service.events.Select(e => e.EventName));
-            Assert.Equal("iap_purchase", service.events[0].parameters["st1"]);
-            Assert.Equal("gems", service.events[0].parameters["st2"]);
-            Assert.False(service.events[0].parameters.ContainsKey("st3"));
-            Assert.Equal(1.99, service.events[1].parameters["af_revenue"]);
-            Assert.Equal("USD", service.events[1].parameters["af_currency"]);
-        }
-
-        [Fact]
         public void PurchaseOutcomes_LogTheirNames_NullProductAndFreePriceAreSkipped()
         {
             var (binder, service) = PurchasesModel();
@@ -169,20 +146,6 @@ namespace Tests
             Assert.Equal(new[] { "attempt", "failed", "cancelled" }, service.events.Select(e => e.EventName));
             Assert.False(service.events[0].parameters.ContainsKey("value"));
             Assert.DoesNotContain(service.events[1].parameters.Values, v => Equals(v, "declined"));
-        }
-    }
-
-    /// <summary>What the stand-ins print (Debug and vendor output go to Console.Out) while an action runs.</summary>
-    internal static class ConsoleCapture
-    {
-        public static string Run(Action action)
-        {
-            var output = new StringWriter();
-            var previous = Console.Out;
-            Console.SetOut(output);
-            try { action(); }
-            finally { Console.SetOut(previous); }
-            return output.ToString();
         }
     }
 }

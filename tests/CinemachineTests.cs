@@ -20,9 +20,6 @@ namespace Tests
             public void ClearReferenceValue(string id) { refs.Remove(id); }
         }
 
-        private static void Near(Vector3 expected, Vector3 actual) =>
-            Assert.True((expected - actual).magnitude < 1e-3f, $"expected {expected}, got {actual}");
-
         [Fact]
         public void Inflated_MovesEachSideOutByDeltaKeepingTheCentre()
         {
@@ -46,7 +43,7 @@ namespace Tests
             var orient = Quaternion.Euler(pitch, 30, 0);
             var dir = new Vector3(x, y, z);
             Vector2 rot = orient.GetCameraRotationToTarget(dir, Vector3.up);
-            Near(dir.normalized, orient.ApplyCameraRotation(rot, Vector3.up) * Vector3.forward);
+            GameRun.Near(dir.normalized, orient.ApplyCameraRotation(rot, Vector3.up) * Vector3.forward);
         }
 
         [Fact]
@@ -59,9 +56,9 @@ namespace Tests
         public void ApplyCameraRotation_PitchesAboutOwnRightAndYawsAboutWorldUp()
         {
             var yawed = Quaternion.Euler(0, 90, 0);
-            Near(new Vector3(0, 0, -1), yawed.ApplyCameraRotation(new Vector2(0, 90), Vector3.up) * Vector3.forward);
+            GameRun.Near(new Vector3(0, 0, -1), yawed.ApplyCameraRotation(new Vector2(0, 90), Vector3.up) * Vector3.forward);
             var pitched = yawed.ApplyCameraRotation(new Vector2(-90, 0), Vector3.up);
-            Near(Vector3.up, pitched * Vector3.forward);
+            GameRun.Near(Vector3.up, pitched * Vector3.forward);
         }
 
         [Fact]
@@ -69,10 +66,10 @@ namespace Tests
         {
             var a = Quaternion.Euler(30, 0, 0);
             var b = Quaternion.Euler(-30, 90, 0);
-            Near(a * Vector3.forward, UnityQuaternionExtensions.SlerpWithReferenceUp(a, b, 0, Vector3.up) * Vector3.forward);
-            Near(b * Vector3.forward, UnityQuaternionExtensions.SlerpWithReferenceUp(a, b, 1, Vector3.up) * Vector3.forward);
+            GameRun.Near(a * Vector3.forward, UnityQuaternionExtensions.SlerpWithReferenceUp(a, b, 0, Vector3.up) * Vector3.forward);
+            GameRun.Near(b * Vector3.forward, UnityQuaternionExtensions.SlerpWithReferenceUp(a, b, 1, Vector3.up) * Vector3.forward);
             var mid = UnityQuaternionExtensions.SlerpWithReferenceUp(a, b, 0.5f, Vector3.up);
-            Near(Quaternion.Euler(0, 45, 0) * Vector3.forward, mid * Vector3.forward);
+            GameRun.Near(Quaternion.Euler(0, 45, 0) * Vector3.forward, mid * Vector3.forward);
             Assert.InRange((mid * Vector3.right).y, -1e-3f, 1e-3f);
         }
 

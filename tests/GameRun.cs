@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using CalsaLio.Ads.Implementation.Services.MoPubService;
+using CalsaLio.Config;
 using System.IO;
 using System.Reflection;
 using Example;
@@ -76,6 +77,17 @@ namespace Tests
         }
 
         public static T Get<T>() => Host.Binder().GetInstance<T>();
+
+        /// <summary>The loaded config of type T, overwritten with the given JSON fields.</summary>
+        public static T Config<T>(string json) where T : AbstractConfig
+        {
+            var config = Get<IConfigService>().GetConfig<T>();
+            JsonUtility.FromJsonOverwrite(json, config);
+            return config;
+        }
+
+        public static void Near(Vector3 expected, Vector3 actual) =>
+            Xunit.Assert.True((expected - actual).magnitude < 0.01f, $"expected {expected}, got {actual}");
 
         public static GameMaster Master => GameMaster.Instance;
     }

@@ -129,7 +129,7 @@ namespace Tests
         {
             EngineHost.Reset();
             var pool = new GameObject("Pool").AddComponent<ObjectPool>();
-            string log = ConsoleCapture.Run(() => Assert.Null(pool.Spawn<Camera>(EngineHost.CreatePrefab("Plain"))));
+            string log = GameRun.Capture(() => Assert.Null(pool.Spawn<Camera>(EngineHost.CreatePrefab("Plain"))));
             Assert.Contains("[Error] Can't find component", log);
         }
     }

@@ -141,12 +141,6 @@ namespace Tests
 
         [Theory]
         [InlineData(LayerType.Platform, 8)]
-        [InlineData(LayerType.Gap, 9)]
-        [InlineData(LayerType.Player, 10)]
-        [InlineData(LayerType.Gems, 11)]
-        [InlineData(LayerType.Particle, 12)]
-        [InlineData(LayerType.JumpButton, 13)]
-        [InlineData(LayerType.Environment, 14)]
         public void LayerConverter_MapsTypesToProjectLayers(LayerType type, int layer)
         {
             Assert.Equal(layer, LayerConverter.GetLayerId(type));

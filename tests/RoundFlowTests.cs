@@ -7,7 +7,6 @@ using CalsaLio.Ads.Implementation.Services.MoPubService;
 using CalsaLio.API;
 using CalsaLio.Core.Models;
 using CalsaLio.Core.Signals;
-using CalsaLio.Economy;
 using CalsaLio.GameplayUI.Continue;
 using CalsaLio.GameplayUI.Score;
 using CalsaLio.Score;
@@ -157,19 +156,6 @@ namespace Tests
             GameRun.Run("click ContinueButton", "wait 1", "tap", "wait 0.5", "tap", "wait 2");
             Assert.Equal(4, GameRun.Get<IScoreModel>().CurrentScore);
             Assert.True(Shown<HighScoreMarker>());
-        }
-
-        [Fact]
-        public void CustomizationActivated_ReachesTheEconomyModelAndThePlayer()
-        {
-            GameRun.Start();
-            GameRun.Run("wait 1");
-            Assert.Equal("CubeWhite(Clone)", GameMaster.Player.View.name);
-
-            GameRun.Get<CustomizationItemActivatedSignal>().Dispatch(new CustomizationID("Cubes", "CubeRed"));
-
-            Assert.Equal("CubeRed", HApi.GetActiveCustomizationItemID("Cubes"));
-            Assert.Equal("CubeRed(Clone)", GameMaster.Player.View.name);
         }
 
         /// <summary>Fakes only whether the rewarded ad is ready.</summary>

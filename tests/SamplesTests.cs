@@ -6,9 +6,6 @@ namespace Tests
 {
     public class SamplesTests
     {
-        private static void Near(Vector3 expected, Vector3 actual) =>
-            Assert.True((expected - actual).magnitude < 1e-3f, $"expected {expected}, got {actual}");
-
         [Fact]
         public void Basics_BothCubesYoyoForeverByTheRelativeOffset()
         {
@@ -20,15 +17,15 @@ namespace Tests
 
             EngineHost.Step(0.5f);
             EngineHost.Step(0.5f);
-            Near(new Vector3(-2, 2, 0), basics.cubeA.position);
-            Near(new Vector3(-1, 2, 5), basics.cubeB.position);
+            GameRun.Near(new Vector3(-2, 2, 0), basics.cubeA.position);
+            GameRun.Near(new Vector3(-1, 2, 5), basics.cubeB.position);
 
             EngineHost.RunFor(1f, 0.5f);
-            Near(Vector3.zero, basics.cubeA.position);
-            Near(new Vector3(1, 0, 5), basics.cubeB.position);
+            GameRun.Near(Vector3.zero, basics.cubeA.position);
+            GameRun.Near(new Vector3(1, 0, 5), basics.cubeB.position);
 
             EngineHost.RunFor(11f, 0.5f);
-            Near(new Vector3(-2, 2, 0), basics.cubeA.position);
+            GameRun.Near(new Vector3(-2, 2, 0), basics.cubeA.position);
         }
 
         [Fact]
@@ -45,20 +42,20 @@ namespace Tests
             Assert.InRange(t.position.x, 1.01f, 4.99f);
 
             EngineHost.RunFor(1f, 0.5f);
-            Near(new Vector3(5, 2, 0), t.position);
+            GameRun.Near(new Vector3(5, 2, 0), t.position);
             Assert.Equal(0.2f, t.localScale.y, 3);
-            Near(Quaternion.Euler(0, 135, 0) * Vector3.forward, t.rotation * Vector3.forward);
+            GameRun.Near(Quaternion.Euler(0, 135, 0) * Vector3.forward, t.rotation * Vector3.forward);
 
             EngineHost.RunFor(2f, 0.5f);
-            Near(new Vector3(1, 0, 0), t.position);
+            GameRun.Near(new Vector3(1, 0, 0), t.position);
             Assert.Equal(1f, t.localScale.y, 3);
 
             EngineHost.RunFor(2f, 0.5f);
-            Near(new Vector3(5, 2, 0), t.position);
+            GameRun.Near(new Vector3(5, 2, 0), t.position);
             EngineHost.RunFor(2f, 0.5f);
-            Near(new Vector3(1, 0, 0), t.position);
+            GameRun.Near(new Vector3(1, 0, 0), t.position);
             EngineHost.RunFor(2f, 0.5f);
-            Near(new Vector3(1, 0, 0), t.position);
+            GameRun.Near(new Vector3(1, 0, 0), t.position);
         }
 
         [Fact]

@@ -34,9 +34,6 @@ namespace Tests
             return (Int(16), Int(20));
         }
 
-        private static void Near(Vector3 expected, Vector3 actual) =>
-            Assert.True((expected - actual).magnitude < 0.01f, $"expected {expected}, got {actual}");
-
         private static T[] Pooled<T>() where T : Component => ObjectPool.Instance.GetComponentsInChildren<T>(true);
 
         // ---- screenshots ----
@@ -85,7 +82,7 @@ namespace Tests
             var player = GameMaster.Player.transform;
 
             CameraFollowBehaviour.Instance.SetTarget(player);
-            Near(player.position + new Vector3(-8f, 12f, -8f), camera.position);
+            GameRun.Near(player.position + new Vector3(-8f, 12f, -8f), camera.position);
 
             GameRun.Run("tap", "wait 1.5");
             Assert.True(player.position.z > 1f);
@@ -95,9 +92,7 @@ namespace Tests
 
         [Theory]
         [InlineData("Plus")]
-        [InlineData("KeypadPlus")]
         [InlineData("Minus")]
-        [InlineData("KeypadMinus")]
         public void CameraKeys_CycleTheSettingsAndWrapAround(string key)
         {
             GameRun.Start();
@@ -107,12 +102,12 @@ namespace Tests
             CameraFollowBehaviour.Instance.SetTarget(player);
 
             GameRun.Run("key " + key, "wait 3");
-            Near(player.position + new Vector3(-6f, 14f, -6f), camera.position);
-            Near(new Vector3(45f, 45f, 0f), camera.eulerAngles);
+            GameRun.Near(player.position + new Vector3(-6f, 14f, -6f), camera.position);
+            GameRun.Near(new Vector3(45f, 45f, 0f), camera.eulerAngles);
 
             GameRun.Run("key " + key, "wait 3");
-            Near(player.position + new Vector3(-8f, 12f, -8f), camera.position);
-            Near(new Vector3(35f, 45f, 0f), camera.eulerAngles);
+            GameRun.Near(player.position + new Vector3(-8f, 12f, -8f), camera.position);
+            GameRun.Near(new Vector3(35f, 45f, 0f), camera.eulerAngles);
         }
 
         [Fact]

@@ -62,13 +62,6 @@ namespace Tests
 
         private static T Window<T>() where T : Window => Object.FindObjectOfType<T>();
 
-        private static T Config<T>(string json) where T : AbstractConfig
-        {
-            var config = GameRun.Get<IConfigService>().GetConfig<T>();
-            JsonUtility.FromJsonOverwrite(json, config);
-            return config;
-        }
-
         private static ICrossPromoSetup CrossPromo() =>
             ((GameplayUIContext)Object.FindObjectOfType<GameplayUIContextView>().context).injectionBinder.GetInstance<ICrossPromoSetup>();
 
@@ -279,7 +272,7 @@ namespace Tests
             var promo = (ICrossPromo)setup;
             string loaded = null;
             promo.OnLoaded += game => loaded = game.BundleId;
-            setup.Setup(Config<CrossPromoConfig>("{ \"isEnabled\": true, \"games\": [ { \"bundleId\": \"a\", \"iconPath\": \"CrossPromo/OtherGame\" }, { \"bundleId\": \"b\", \"iconPath\": \"CrossPromo/Missing\" } ] }"));
+            setup.Setup(GameRun.Config<CrossPromoConfig>("{ \"isEnabled\": true, \"games\": [ { \"bundleId\": \"a\", \"iconPath\": \"CrossPromo/OtherGame\" }, { \"bundleId\": \"b\", \"iconPath\": \"CrossPromo/Missing\" } ] }"));
             Assert.Equal(("a", true, "a"), (promo.GameData.BundleId, promo.IsReady(), loaded));
             promo.SetWatched();
             Assert.Equal(("b", false), (promo.GameData.BundleId, promo.IsReady()));
@@ -335,8 +328,8 @@ namespace Tests
         public void RemoveAdsButton_NeedsTheButtonEnabledAdsOnAndTheProductForSale(string removeAdsConfig, bool adsEnabled, string productIdType)
         {
             Start();
-            Config<RemoveAdsConfig>(removeAdsConfig);
-            Config<ProductsConfig>("{ \"products\": [ { \"idType\": " + (int)Enum.Parse<ProductIdType>(productIdType) + ", \"type\": 1, \"shopId\": \"remove_ads\" } ] }");
+            GameRun.Config<RemoveAdsConfig>(removeAdsConfig);
+            GameRun.Config<ProductsConfig>("{ \"products\": [ { \"idType\": " + (int)Enum.Parse<ProductIdType>(productIdType) + ", \"type\": 1, \"shopId\": \"remove_ads\" } ] }");
             GameRun.Get<IAdsEnabledModel>().EnableAds(adsEnabled);
             GameRun.Get<GameEndSignal>().Dispatch();
             GameRun.Run("wait 1");
@@ -382,7 +375,7 @@ namespace Tests
             Start();
             var entries = games.Split(',').Select(g => "{ \"bundleId\": \"" + (g == "own" ? Application.identifier : g) + "\", \"iconPath\": \"CrossPromo/OtherGame\" }");
             var setup = CrossPromo();
-            setup.Setup(Config<CrossPromoConfig>("{ \"isEnabled\": true, \"games\": [ " + string.Join(", ", entries) + " ] }"));
+            setup.Setup(GameRun.Config<CrossPromoConfig>("{ \"isEnabled\": true, \"games\": [ " + string.Join(", ", entries) + " ] }"));
             var seen = new[] { ((ICrossPromo)setup).GameData?.BundleId ?? "-" }.ToList();
             for (int i = 1; i < picks.Split(',').Length; i++)
             {

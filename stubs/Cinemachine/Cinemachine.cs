@@ -10,10 +10,8 @@ namespace Cinemachine
     {
         public float FieldOfView;
         public float OrthographicSize;
-        public float NearClipPlane;
-        public float FarClipPlane;
 
-        public static LensSettings Default => new LensSettings { FieldOfView = 40f, OrthographicSize = 10f, NearClipPlane = 0.1f, FarClipPlane = 5000f };
+        public static LensSettings Default => new LensSettings { FieldOfView = 40f, OrthographicSize = 10f };
     }
 
     public abstract class CinemachineVirtualCameraBase : MonoBehaviour
@@ -32,14 +30,11 @@ namespace Cinemachine
     /// <summary>Each frame applies the lens of the live virtual camera (active, highest priority) to its Camera.</summary>
     public class CinemachineBrain : MonoBehaviour
     {
-        public CinemachineVirtualCameraBase ActiveVirtualCamera { get; private set; }
-
         private void Update()
         {
             CinemachineVirtualCameraBase best = null;
             foreach (var v in FindObjectsOfType<CinemachineVirtualCameraBase>())
                 if (v.enabled && (best == null || v.Priority > best.Priority)) best = v;
-            ActiveVirtualCamera = best;
             var cam = GetComponent<Camera>();
             if (cam != null && best is CinemachineVirtualCamera vcam)
             {

@@ -6,12 +6,11 @@ using System.Linq;
 namespace UnityEngine.Purchasing
 {
     public enum ProductType { Consumable, NonConsumable, Subscription }
-    public enum PurchaseProcessingResult { Complete, Pending }
+    public enum PurchaseProcessingResult { Complete }
     public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
     public enum PurchaseFailureReason
     {
-        PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid,
-        UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown
+        UserCancelled = 4, PaymentDeclined = 5
     }
 
     public interface IPurchasingModule { }
@@ -50,7 +49,6 @@ namespace UnityEngine.Purchasing
     {
         internal ProductCollection(Product[] all) { this.all = all; }
         public Product[] all { get; }
-        public Product WithID(string id) => all.FirstOrDefault(p => p.definition.id == id);
     }
 
     public class ConfigurationBuilder
@@ -170,7 +168,6 @@ namespace UnityEngine.Purchasing.Security
     {
         string productID { get; }
         string transactionID { get; }
-        DateTime purchaseDate { get; }
     }
 
     public class IAPSecurityException : Exception

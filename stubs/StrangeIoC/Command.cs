@@ -15,7 +15,6 @@ namespace strange.extensions.command.api
         void Execute();
         void Retain();
         void Release();
-        void Fail();
     }
 
     /// <summary>Signal type → commands run on each dispatch.</summary>
@@ -24,7 +23,6 @@ namespace strange.extensions.command.api
         ICommandBinding To<T>();
         ICommandBinding To(Type command);
         ICommandBinding InSequence();
-        ICommandBinding Once();
     }
 
     public interface ICommandBinder
@@ -32,8 +30,6 @@ namespace strange.extensions.command.api
         ICommandBinding Bind<T>();
         ICommandBinding Bind(Type signalType);
         ICommandBinding GetBinding<T>();
-        void Unbind<T>();
-        void Unbind(Type signalType);
     }
 }
 
@@ -48,7 +44,6 @@ namespace strange.extensions.command.impl
         [Inject] public ICommandBinder commandBinder { get; set; }
 
         public bool retain { get; private set; }
-        public bool failed { get; private set; }
 
         public virtual void Execute() { }
 
@@ -63,23 +58,18 @@ namespace strange.extensions.command.impl
             finished = null;
             next?.Invoke();
         }
-
-        /// <summary>Stops the rest of a sequence.</summary>
-        public void Fail() { failed = true; Release(); }
     }
 
     public class CommandBinding : ICommandBinding
     {
         internal readonly List<Type> commands = new List<Type>();
-        internal bool sequence, once;
+        internal bool sequence;
 
         public ICommandBinding To<T>() { return To(typeof(T)); }
 
         public ICommandBinding To(Type command) { commands.Add(command); return this; }
 
         public ICommandBinding InSequence() { sequence = true; return this; }
-
-        public ICommandBinding Once() { once = true; return this; }
     }
 
     /// <summary>Binds signal types to commands: listens on the signal instance(s) the injection binder hands out.</summary>
@@ -117,10 +107,6 @@ namespace strange.extensions.command.impl
             return bindings.TryGetValue(typeof(T), out binding) ? binding : null;
         }
 
-        public void Unbind<T>() { Unbind(typeof(T)); }
-
-        public void Unbind(Type signalType) { bindings.Remove(signalType); }
-
         /// <summary>Stops listening to every signal (the context is gone).</summary>
         internal void Detach()
         {
@@ -148,7 +134,6 @@ namespace strange.extensions.command.impl
         {
             CommandBinding binding;
             if (!bindings.TryGetValue(signalType, out binding)) return;
-            if (binding.once) bindings.Remove(signalType);
             Type[] types = signal.GetTypes();
             var payload = new List<KeyValuePair<Type, object>>();
             for (int i = 0; i < types.Length && i < args.Length; i++) payload.Add(new KeyValuePair<Type, object>(types[i], args[i]));
@@ -164,12 +149,11 @@ namespace strange.extensions.command.impl
                 command.Execute();
                 var concrete = command as Command;
                 if (!sequence || concrete == null) continue;
-                if (concrete.failed) return;
                 if (!concrete.retain) continue;
                 int next = i + 1;
                 concrete.finished = () =>
                 {
-                    if (!concrete.failed) Run(commands, next, true, payload);
+                    Run(commands, next, true, payload);
                 };
                 return;
             }

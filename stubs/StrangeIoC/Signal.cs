@@ -42,62 +42,49 @@ namespace strange.extensions.signal.impl
         {
             return (TD)Delegate.Remove(list, callback);
         }
-
-        protected static TD Take<TD>(ref TD once) where TD : Delegate
-        {
-            TD taken = once;
-            once = null;
-            return taken;
-        }
     }
 
     public class Signal : BaseSignal
     {
-        private Action listener, once;
+        private Action listener;
 
         public void AddListener(Action callback) { listener = Add(listener, callback); }
-        public void AddOnce(Action callback) { once = Add(once, callback); }
-        public void RemoveListener(Action callback) { listener = Remove(listener, callback); once = Remove(once, callback); }
+        public void RemoveListener(Action callback) { listener = Remove(listener, callback); }
         public override Type[] GetTypes() { return Type.EmptyTypes; }
 
         public void Dispatch()
         {
             listener?.Invoke();
-            Take(ref once)?.Invoke();
             DispatchToBase();
         }
     }
 
     public class Signal<T> : BaseSignal
     {
-        private Action<T> listener, once;
+        private Action<T> listener;
 
         public void AddListener(Action<T> callback) { listener = Add(listener, callback); }
-        public void AddOnce(Action<T> callback) { once = Add(once, callback); }
-        public void RemoveListener(Action<T> callback) { listener = Remove(listener, callback); once = Remove(once, callback); }
+        public void RemoveListener(Action<T> callback) { listener = Remove(listener, callback); }
         public override Type[] GetTypes() { return new[] { typeof(T) }; }
 
         public void Dispatch(T arg)
         {
             listener?.Invoke(arg);
-            Take(ref once)?.Invoke(arg);
             DispatchToBase(arg);
         }
     }
 
     public class Signal<T1, T2> : BaseSignal
     {
-        private Action<T1, T2> listener, once;
+        private Action<T1, T2> listener;
 
         public void AddListener(Action<T1, T2> callback) { listener = Add(listener, callback); }
-        public void AddOnce(Action<T1, T2> callback) { once = Add(once, callback); }
-        public void RemoveListener(Action<T1, T2> callback) { listener = Remove(listener, callback); once = Remove(once, callback); }
+        public void RemoveListener(Action<T1, T2> callback) { listener = Remove(listener, callback); }
         public override Type[] GetTypes() { return new[] { typeof(T1), typeof(T2) }; }
 
         public void Dispatch(T1 arg1, T2 arg2)
         {
             listener?.Invoke(arg1, arg2);
-            Take(ref once)?.Invoke(arg1, arg2);
             DispatchToBase(arg1, arg2);
         }
     }

@@ -7,10 +7,8 @@ namespace UnityEngine.UI
     public abstract class Graphic : MonoBehaviour
     {
         [SerializeField] private Color m_Color = Color.white;
-        [SerializeField] private bool m_RaycastTarget = true;
 
         public virtual Color color { get => m_Color; set => m_Color = value; }
-        public bool raycastTarget { get => m_RaycastTarget; set => m_RaycastTarget = value; }
         /// <summary>The object's RectTransform; null when it has a plain Transform.</summary>
         public RectTransform rectTransform => transform as RectTransform;
     }
@@ -38,8 +36,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private bool m_Interactable = true;
         public bool interactable { get => m_Interactable; set => m_Interactable = value; }
-        /// <summary>Active in the hierarchy, enabled and interactable.</summary>
-        public bool IsInteractable() => m_Interactable && enabled && gameObject.activeInHierarchy;
     }
 
     public class Button : Selectable

@@ -15,7 +15,6 @@ namespace UnityEngine
         private class Store
         {
             public Dictionary<string, int> ints = new Dictionary<string, int>();
-            public Dictionary<string, float> floats = new Dictionary<string, float>();
             public Dictionary<string, string> strings = new Dictionary<string, string>();
         }
 
@@ -45,34 +44,16 @@ namespace UnityEngine
         private static void Set<T>(Dictionary<string, T> into, string key, T value)
         {
             S.ints.Remove(key);
-            S.floats.Remove(key);
             S.strings.Remove(key);
             into[key] = value;
             Save();
         }
 
         public static void SetInt(string key, int value) => Set(S.ints, key, value);
-        public static void SetFloat(string key, float value) => Set(S.floats, key, value);
         public static void SetString(string key, string value) => Set(S.strings, key, value ?? "");
         public static int GetInt(string key, int defaultValue = 0) => S.ints.TryGetValue(key, out var v) ? v : defaultValue;
-        public static float GetFloat(string key, float defaultValue = 0f) => S.floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => S.strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.floats.ContainsKey(key) || S.strings.ContainsKey(key);
-
-        public static void DeleteKey(string key)
-        {
-            if (!HasKey(key)) return;
-            S.ints.Remove(key);
-            S.floats.Remove(key);
-            S.strings.Remove(key);
-            Save();
-        }
-
-        public static void DeleteAll()
-        {
-            store = new Store();
-            Save();
-        }
+        public static bool HasKey(string key) => S.ints.ContainsKey(key) || S.strings.ContainsKey(key);
     }
 
     /// <summary>Public and [SerializeField] fields (not properties), nested [Serializable] classes, lists, arrays, enums as numbers.</summary>
@@ -193,24 +174,6 @@ namespace UnityEngine
             }
             if (result != null) result.name = fileName;
             return cache[key] = result;
-        }
-
-        /// <summary>Everything of the type in the folder and below.</summary>
-        public static T[] LoadAll<T>(string path) where T : Object
-        {
-            var list = new List<T>();
-            string prefix = path.TrimEnd('/') + "/";
-            foreach (var p in registered.Keys.ToList())
-                if (p.StartsWith(prefix) && Load(p, typeof(T)) is T t) list.Add(t);
-            var dir = Path.Combine(EngineHost.ResourcesPath, path);
-            if (Directory.Exists(dir))
-                foreach (var file in Directory.GetFiles(dir, "*", SearchOption.AllDirectories).OrderBy(f => f, StringComparer.Ordinal))
-                {
-                    var rel = Path.GetRelativePath(EngineHost.ResourcesPath, file).Replace('\\', '/');
-                    var noExt = rel.Substring(0, rel.Length - Path.GetExtension(rel).Length);
-                    if (!registered.ContainsKey(noExt) && Load(noExt, typeof(T)) is T t) list.Add(t);
-                }
-            return list.ToArray();
         }
 
         private static Type FindType(string name, Type baseType)

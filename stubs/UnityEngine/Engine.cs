@@ -398,7 +398,6 @@ namespace UnityEngine
             scene.loaded = true;
             foreach (var go in objects.ToArray())
                 if (!go.destroyed && go.tr.parentT is null && go.sceneData == scene) Activate(go);
-            Guard(() => SceneManager.RaiseLoaded(new Scene(scene), mode));
         }
 
         internal static void Unload(SceneData scene)
@@ -408,7 +407,6 @@ namespace UnityEngine
             scene.loaded = false;
             scenes.Remove(scene);
             if (active == scene) active = scenes.Count > 0 ? scenes[0] : null;
-            Guard(() => SceneManager.RaiseUnloaded(new Scene(scene)));
         }
 
         // ---- frame ----
@@ -488,7 +486,6 @@ namespace UnityEngine
             Coroutines.Clear();
             Physics.Reset();
             Visibility.Reset();
-            SceneManager.ClearEvents();
         }
     }
 

@@ -35,7 +35,6 @@ namespace UnityEngine
         }
         internal virtual string GetName() => m_Name;
         internal virtual void SetName(string value) { m_Name = value ?? ""; }
-        public int GetInstanceID() => id;
         public override string ToString() => name + " (" + GetType().FullName + ")";
         public override int GetHashCode() => id;
         public override bool Equals(object other) => other is Object o ? this == o : other == null && destroyed;
@@ -130,7 +129,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Coroutines.Start(this, routine);
         public void StopCoroutine(Coroutine routine) => Coroutines.Stop(routine);
         public void StopCoroutine(IEnumerator routine) => Coroutines.Stop(this, routine);
-        public void StopAllCoroutines() => Coroutines.StopAll(this);
         public static void print(object message) => Debug.Log(message);
     }
 
@@ -230,19 +228,6 @@ namespace UnityEngine
         {
             foreach (GameObject g in Engine.FindAll(typeof(GameObject))) if (g.name == name) return g;
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject g in Engine.FindAll(typeof(GameObject))) if (g.CompareTag(tag)) return g;
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var list = new List<GameObject>();
-            foreach (GameObject g in Engine.FindAll(typeof(GameObject))) if (g.CompareTag(tag)) list.Add(g);
-            return list.ToArray();
         }
     }
 }

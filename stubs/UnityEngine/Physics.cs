@@ -13,19 +13,6 @@ namespace UnityEngine
         public bool enabled { get => m_Enabled; set => m_Enabled = value; }
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
-        public Rigidbody attachedRigidbody
-        {
-            get
-            {
-                for (var t = transform; !(t is null); t = t.parentT)
-                {
-                    var rb = t.go.GetComponent<Rigidbody>();
-                    if (!(rb is null)) return rb;
-                }
-                return null;
-            }
-        }
-
         public Bounds bounds
         {
             get
@@ -63,35 +50,20 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Holds its values; nothing is simulated (objects move by code and tweens).</summary>
-    public class Rigidbody : Component
-    {
-        [SerializeField] private bool m_IsKinematic;
-        [SerializeField] private bool m_UseGravity = true;
-        [SerializeField] private float m_Mass = 1f;
-
-        public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
-        public bool useGravity { get => m_UseGravity; set => m_UseGravity = value; }
-        public float mass { get => m_Mass; set => m_Mass = value; }
-        public Vector3 velocity { get; set; }
-    }
-
     public struct RaycastHit
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public Vector3 normal { get; internal set; }
         public float distance { get; internal set; }
-        public Rigidbody rigidbody => collider == null ? null : collider.attachedRigidbody;
 
-        /// <summary>The hit rigidbody's transform, else the collider's.</summary>
+        /// <summary>The collider's transform.</summary>
         public Transform transform
         {
             get
             {
                 if (collider == null) return null;
-                var rb = rigidbody;
-                return rb != null ? rb.transform : collider.transform;
+                return collider.transform;
             }
         }
     }
@@ -193,13 +165,11 @@ namespace UnityEngine
             SendTo(message, b, a);
         }
 
-        /// <summary>To every behaviour on the collider's object (and on its rigidbody's object), enabled or not.</summary>
+        /// <summary>To every behaviour on the collider's object, enabled or not.</summary>
         private static void SendTo(string message, Collider self, Collider other)
         {
             if (self.destroyed || other.destroyed) return;
             var targets = new List<GameObject> { self.go };
-            var rb = self.attachedRigidbody;
-            if (rb != null && rb.go != self.go) targets.Add(rb.go);
             foreach (var g in targets)
                 foreach (var c in g.components.ToArray())
                     if (c is Behaviour beh && !beh.destroyed && beh.awoken) Engine.Send(beh, message, other);

@@ -40,8 +40,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentT; set => SetParent(value); }
         public Transform root => parentT is null ? this : parentT.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => new List<Transform>(children).GetEnumerator();
 
         /// <summary>Keeps the world position, rotation and scale.</summary>
@@ -68,18 +66,6 @@ namespace UnityEngine
             return t;
         }
 
-        public int GetSiblingIndex() => parentT is null ? 0 : parentT.children.IndexOf(this);
-
-        public void SetSiblingIndex(int index)
-        {
-            if (parentT is null) return;
-            parentT.children.Remove(this);
-            parentT.children.Insert(Mathf.Clamp(index, 0, parentT.children.Count), this);
-        }
-
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
-        public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
-
         public Vector3 TransformPoint(Vector3 p)
         {
             var v = m_LocalPosition + m_LocalRotation * Vector3.Scale(m_LocalScale, p);
@@ -91,9 +77,6 @@ namespace UnityEngine
             var v = Quaternion.Inverse(m_LocalRotation) * ((parentT is null ? p : parentT.InverseTransformPoint(p)) - m_LocalPosition);
             return Divide(v, m_LocalScale);
         }
-
-        public Vector3 TransformDirection(Vector3 d) => rotation * d;
-        public Vector3 InverseTransformDirection(Vector3 d) => Quaternion.Inverse(rotation) * d;
 
         internal static Vector3 Divide(Vector3 v, Vector3 s)
             => new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);

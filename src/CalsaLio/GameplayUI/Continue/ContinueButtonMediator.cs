@@ -8,7 +8,7 @@ namespace CalsaLio.GameplayUI.Continue
     /// </summary>
     public class ContinueButtonMediator : ContinueOfferButtonMediator<ContinueButton>
     {
-        [Inject] private ShowCustomAdSignal showCustomAd;
+        [Inject] private ShowCustomAdSignal showCustomAd { get; set; }
 
         protected override void OnClick()
         {

@@ -9,10 +9,10 @@ namespace CalsaLio.GameplayUI.Continue
     /// </summary>
     public abstract class ContinueOfferButtonMediator<T> : HButtonMediator<T> where T : HButton
     {
-        [Inject] private OnContinueStartSignal continueStart;
-        [Inject] protected GameContinueSignal gameContinue;
-        [Inject] protected GameEndSignal gameEnd;
-        [Inject] private GameRestartSignal gameRestart;
+        [Inject] private OnContinueStartSignal continueStart { get; set; }
+        [Inject] protected GameContinueSignal gameContinue { get; set; }
+        [Inject] protected GameEndSignal gameEnd { get; set; }
+        [Inject] private GameRestartSignal gameRestart { get; set; }
 
         public override void OnRegister()
         {

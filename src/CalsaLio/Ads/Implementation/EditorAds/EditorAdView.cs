@@ -14,7 +14,14 @@ namespace CalsaLio.Ads.Implementation.EditorAds
         protected override void Awake()
         {
             // The overlay exists only in the editor; elsewhere it destroys itself as soon as it wakes.
-            if (!Application.isEditor) Destroy(gameObject); else base.Awake();
+            if (!Application.isEditor)
+            {
+                Destroy(gameObject);
+            }
+            else
+            {
+                base.Awake();
+            }
         }
 
         public void Show(AdPlacement placement)
