@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using CalsaLio.GameplayUI;
+using CalsaLio.Windows.Factory;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -25,8 +26,6 @@ namespace H.Games.KeepJumping.Screenshots
         /// Reference height for the canvas; width scales to keep each resolution's aspect ratio.
         /// </summary>
         private const int CANVAS_SCALER_RES_Y = 1080;
-
-        private const string WINDOWS_CANVAS_NAME = "WindowCanvas";
 
         /// <summary>
         /// GP and iPhone share the same size, so each capture produces two identical-sized files
@@ -66,9 +65,9 @@ namespace H.Games.KeepJumping.Screenshots
         /// </summary>
         private void GetFrameworkUI()
         {
-            var gameplayUIContextView = FindObjectsOfType<GameplayUIContextView>().FirstOrDefault();
+            var gameplayUIContextView = FindObjectOfType<GameplayUIContextView>();
             gameplayCanvas = gameplayUIContextView != null ? gameplayUIContextView.GetComponentInChildren<Canvas>() : null;
-            windowsCanvas = FindObjectsOfType<Canvas>().FirstOrDefault(canvas => canvas.name == WINDOWS_CANVAS_NAME);
+            windowsCanvas = FindObjectsOfType<Canvas>().FirstOrDefault(canvas => canvas.name == WindowFactory.WINDOW_CANVAS_NAME);
         }
 
         private void Update()
