@@ -250,6 +250,21 @@ namespace Tests
         }
 
         [Fact]
+        public void MoPub_ASecondServiceLeavesTheSharedAdsReportingEachResultOnce()
+        {
+            GameRun.Start();
+            GameRun.Run("wait 1");
+            var completions = new List<AdResultData>();
+            Get<IFullscreenAdsProviderService>().OnAdComplete += completions.Add;
+            GameRun.Capture(() =>
+            {
+                new MoPubFullScreenAdsService(Get<IConfigService>().GetConfig<AdsConfig>().MoPub, true);
+                Raise("OnInterstitialDismissedEvent", "death-android");
+            });
+            Assert.Equal(AdPlacement.Death, Assert.Single(completions).placement);
+        }
+
+        [Fact]
         public void MoPub_RewardedAdFinishesOnlyWhenTheRewardCallbackCameBetweenShowAndClose()
         {
             GameRun.Start();

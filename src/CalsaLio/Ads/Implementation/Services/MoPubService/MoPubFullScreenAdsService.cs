@@ -26,6 +26,8 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
                 new MoPubRewardedImplementation()
             };
 
+        private static bool implementationsReady;
+
         public event UnityAction<AdResultData> OnAdComplete;
 
         /// <summary>
@@ -36,6 +38,14 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             config, consent
         )
         {
+            // Load only registers plugins for the configured ad units. Actual ad requests wait
+            // until OnInitComplete runs InitPlacements.
+            foreach (var implementation in fullscreenImplementations)
+            {
+                implementation.Load(config);
+                implementation.OnAdComplete += CompleteAd;
+            }
+
             // isInitialised is static. A service built after the SDK finished would otherwise wait
             // for an init event that has already fired, and its callbacks and placements would
             // never be set up.
@@ -46,15 +56,6 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             else
             {
                 MoPubManager.OnSdkInitalizedEvent += OnInitComplete;
-            }
-
-
-            // Load only registers plugins for the configured ad units. Actual ad requests wait
-            // until OnInitComplete runs InitPlacements.
-            foreach (var implementation in fullscreenImplementations)
-            {
-                implementation.Load(config);
-                implementation.OnAdComplete += CompleteAd;
             }
         }
 
@@ -106,10 +107,13 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
 
         /// <summary>
         /// Callbacks are attached before the first requests, so load and failure events for those
-        /// requests are observed.
+        /// requests are observed. The implementations are shared, so this runs once per process; a
+        /// later instance finds them set up.
         /// </summary>
         private void OnInitComplete(string adUnitID)
         {
+            if (implementationsReady) return;
+            implementationsReady = true;
             AttachCallbacks();
             InitPlacements();
         }
