@@ -172,7 +172,9 @@ namespace Tests
             GameRun.Start();
             GameRun.Run("wait 1");
             var prefab = (Gem)typeof(LevelGenerator).GetField("gemPrefab", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(GameMaster.LevelGenerator);
-            var gem = ObjectPool.Instance.Spawn<Gem>(prefab.gameObject);
+            Gem gem = null;
+            // Enabling the glow keeps it on: no refused deactivation is logged.
+            Assert.DoesNotContain("[Error]", GameRun.Capture(() => gem = ObjectPool.Instance.Spawn<Gem>(prefab.gameObject)));
             gem.transform.position = new Vector3(-5f, 0f, -5f);
             var glow = gem.GetComponentInChildren<GlowEffect>(true);
             Assert.True(glow.gameObject.activeSelf);

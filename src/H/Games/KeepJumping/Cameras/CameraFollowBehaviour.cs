@@ -179,7 +179,7 @@ namespace H.Games.KeepJumping.Cameras
             {
                 // Stops tweens where they are, so the -0.75 is taken from the current size.
                 camers[i].DOKill(false);
-                camers[i].DOOrthoSize(-0.75f, 0.5f).SetRelative().SetEase(Ease.OutCubic).SetUpdate(true);
+                camers[i].DOOrthoSize(-0.75f, time).SetRelative().SetEase(Ease.OutCubic).SetUpdate(true);
             }
         }
 
@@ -189,7 +189,7 @@ namespace H.Games.KeepJumping.Cameras
             {
                 camers[i].DOKill(false);
                 // Absolute target of 5, not baseOrthographicSize.
-                camers[i].DOOrthoSize(5f, 0.5f).SetEase(Ease.InOutExpo).SetUpdate(true);
+                camers[i].DOOrthoSize(5f, time).SetEase(Ease.InOutExpo).SetUpdate(true);
             }
         }
     }

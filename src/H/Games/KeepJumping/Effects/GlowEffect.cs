@@ -26,11 +26,11 @@ namespace H.Games.KeepJumping.Effects
         }
 
         /// <summary>
-        /// Each enable puts the glow straight back into the despawned state.
+        /// Each enable completes tweens left from the last use, so the glow shows at its end scale.
         /// </summary>
         private void OnEnable()
         {
-            InstantDespawn();
+            transform.DOKill(true);
         }
 
         private void Idle()

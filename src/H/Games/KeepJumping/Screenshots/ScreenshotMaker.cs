@@ -121,6 +121,7 @@ namespace H.Games.KeepJumping.Screenshots
 
             image.ReadPixels(new Rect(0, 0, (int) resolution.x, (int) resolution.y), 0, 0);
             SaveScreenshot(GetScreenShotName(type), image);
+            Destroy(image);
 
             Clear(renderTexture);
         }
@@ -161,7 +162,7 @@ namespace H.Games.KeepJumping.Screenshots
             Camera.main.targetTexture = null;
             RenderTexture.active = null;
             // Each capture allocates a new RenderTexture, which is released here. The Texture2D is
-            // not destroyed here.
+            // destroyed by the caller once it is saved.
             Destroy(renderTexture);
         }
 

@@ -10,9 +10,9 @@ namespace H.Games.KeepJumping.Sound
     {
         [Header("SFX Properties")]
         [SerializeField] private float volume = 0.5f;
-        [SerializeField] private readonly float fadeTime = 0.5f;
-        [SerializeField] private readonly float defaultPitch = 1f;
-        [SerializeField] private readonly float pitchRandomizationValue = 0.2f;
+        [SerializeField] private float fadeTime = 0.5f;
+        [SerializeField] private float defaultPitch = 1f;
+        [SerializeField] private float pitchRandomizationValue = 0.2f;
 
         public float Volume => volume;
         /// <summary>

@@ -38,9 +38,9 @@ namespace H.Games.KeepJumping.Sound
         {
             if(clips.Count <= 0) return null;
 
-            // Moves forward 1 to Count-2 steps, so with 3 or more clips the same clip is never
+            // Moves forward 1 to Count-1 steps, so with 2 or more clips the same clip is never
             // picked twice in a row.
-            currentClipIndex += Random.Range(1, clips.Count - 1);
+            currentClipIndex += Random.Range(1, clips.Count);
             currentClipIndex %= clips.Count;
 
             return clips[currentClipIndex];

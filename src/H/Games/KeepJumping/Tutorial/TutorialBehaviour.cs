@@ -67,6 +67,8 @@ namespace H.Games.KeepJumping.Tutorial
         public void Hide(Action onHide = null)
         {
             isActive = false;
+            // A fade-out still running completes first, so it calls its own callback.
+            fadeSequence.Kill(true);
             OnHide = onHide;
             FadeOut();
         }
