@@ -49,14 +49,14 @@ namespace H.Games.KeepJumping.Configs
         /// </summary>
         public int GetNextPlatformLength()
         {
-            float totalWeigth = 0;
+            float totalWeight = 0;
 
             for (var i = 0; i < PlatformList.Count; i++)
             {
-                totalWeigth += PlatformList[i].Weight;
+                totalWeight += PlatformList[i].Weight;
             }
 
-            var randomValue = UnityEngine.Random.Range(0, totalWeigth);
+            var randomValue = UnityEngine.Random.Range(0, totalWeight);
 
             // Zero-weight entries never match here.
             for (var i = 0; i < PlatformList.Count; i++)

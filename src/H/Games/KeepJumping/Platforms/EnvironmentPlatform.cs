@@ -12,7 +12,7 @@ namespace H.Games.KeepJumping.Platforms
         /// Always animates, ignoring the flag, and rises with a linear ease to its own target
         /// height instead of the path height.
         /// </summary>
-        public override void PlaySpawnAnimation(bool animatede)
+        public override void PlaySpawnAnimation(bool animated)
         {
             transform.DOKill(true);
             transform.position = new Vector3(transform.position.x, GetSpawningPosition(), transform.position.z);

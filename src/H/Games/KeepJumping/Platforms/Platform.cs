@@ -133,12 +133,12 @@ namespace H.Games.KeepJumping.Platforms
             OnHide?.Invoke();
             // The ring is returned to the pool separately, before the platform is deactivated,
             // while it can still be found among the active children.
-            DespawnJumpRIng();
+            DespawnJumpRing();
             gameObject.Deactivate();
             KeepJumpingSingleton<ObjectPool>.Instance.Despawn(gameObject);
         }
 
-        private void DespawnJumpRIng()
+        private void DespawnJumpRing()
         {
             JumpRing jumpRing = gameObject.GetComponentInChildren<JumpRing>();
             if (jumpRing != null)

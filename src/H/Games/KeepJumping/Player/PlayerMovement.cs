@@ -179,11 +179,11 @@ namespace H.Games.KeepJumping.Player
             
             if (IsRight)
             {
-                playerTransform.DOMoveZ(STEP_LENGTH, Velocity).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComlete());
+                playerTransform.DOMoveZ(STEP_LENGTH, Velocity).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComplete());
             }
             else
             {
-                playerTransform.DOMoveX(STEP_LENGTH, Velocity).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComlete());
+                playerTransform.DOMoveX(STEP_LENGTH, Velocity).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComplete());
             }
         }
 
@@ -226,7 +226,7 @@ namespace H.Games.KeepJumping.Player
 
             // A tap first closes the current step; if that step is off a platform the player has
             // just been killed and no jump starts.
-            var isPlayerFinishedLastStep = StepComlete();
+            var isPlayerFinishedLastStep = StepComplete();
 
             if (!isPlayerFinishedLastStep)
             {
@@ -247,7 +247,7 @@ namespace H.Games.KeepJumping.Player
             
             KeepJumpingSingleton<SoundController>.Instance.PlaySoundWithDelay(SoundType.Jump, landingDuration / 2f);
             OnPlayerJump?.Invoke(landingPosition, landingDuration);
-            playerTransform.DOMove(landingPosition, landingDuration).SetEase(Ease.Linear).SetId("Jump").OnComplete(() => StepComlete());
+            playerTransform.DOMove(landingPosition, landingDuration).SetEase(Ease.Linear).SetId("Jump").OnComplete(() => StepComplete());
             playerTransform.DOPunchScale(Vector3.one * 0.2f, landingDuration, 10).SetRelative();
 
             // Arc height is 6 × 3 × 0.25 = 4.5 units with default power; the arc is on the view
@@ -341,7 +341,7 @@ namespace H.Games.KeepJumping.Player
         /// the respawn; otherwise it scores, extends the level by 3 tiles after a jump or 1 after a
         /// step, and speeds up.
         /// </summary>
-        private bool StepComlete()
+        private bool StepComplete()
         {
             if (!IsOnPlatform(playerTransform.position))
             {
@@ -400,7 +400,7 @@ namespace H.Games.KeepJumping.Player
             }
             else if (!isCandidateOnPlatform && isSecondCandidateOnPlatform)
             {
-                var platform = GetPlatfotm(secondCandidate);
+                var platform = GetPlatform(secondCandidate);
                 // The tile sideways from the one behind marks a corner; whether that platform is
                 // active decides between the tile behind and the corner tile.
                 var thirdCandidate = secondCandidate + (IsRight ? Vector3.right : Vector3.forward);
@@ -424,7 +424,7 @@ namespace H.Games.KeepJumping.Player
             }
         }
 
-        private Platform GetPlatfotm(Vector3 position)
+        private Platform GetPlatform(Vector3 position)
         {
             if (Physics.Raycast(position + Vector3.up * 10f, Vector3.down,
                 out RaycastHit hitInfo, float.MaxValue, LayerConverter.GetLayerMask(LayerType.Platform)))

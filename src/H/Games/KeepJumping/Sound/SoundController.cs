@@ -58,20 +58,20 @@ namespace H.Games.KeepJumping.Sound
             TweenAudioSources(menuMusicSource, gameplayMusicSource, gameplayMusicData);
         }
 
-        private void TweenAudioSources(AudioSource startingSoruce, AudioSource targetSource, MusicData targetMusicData)
+        private void TweenAudioSources(AudioSource startingSource, AudioSource targetSource, MusicData targetMusicData)
         {
             // Completing running fades first, so a pending Pause cannot fire after the new fade
             // starts.
-            startingSoruce.DOKill(true);
+            startingSource.DOKill(true);
             targetSource.DOKill(true);
 
             targetSource.pitch = targetMusicData.RandomizedPitch;
             targetSource.Play();
 
             // Fade and pause use unscaled time, so slow motion does not stretch the cross-fade.
-            startingSoruce
+            startingSource
                 .DOFade(0f, targetMusicData.FadeTime)
-                .OnComplete(startingSoruce.Pause)
+                .OnComplete(startingSource.Pause)
                 .SetUpdate(true);
 
             targetSource
