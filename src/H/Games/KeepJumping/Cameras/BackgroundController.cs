@@ -19,7 +19,7 @@ namespace H.Games.KeepJumping.Cameras
         private Material skyboxMaterial;
         private int currentColorIndex;
 
-        public ColorSets CurrentColorIndex => backgroundColors[currentColorIndex];
+        public ColorSets CurrentColorSet => backgroundColors[currentColorIndex];
 
 
         [System.Serializable]

@@ -163,14 +163,14 @@ namespace H.Games.KeepJumping.Extensions
         /// <summary>
         /// Stringify the list by joining the values.
         /// </summary>
-        public static string ToStringFull<T>(this List<T> predicate)
+        public static string ToStringFull<T>(this List<T> collection)
         {
-            if (predicate == null)
+            if (collection == null)
             {            
                 return "null";
             }
 
-            if (predicate.Count <= 0)
+            if (collection.Count <= 0)
             {            
                 return "[]";
             }
@@ -179,12 +179,12 @@ namespace H.Games.KeepJumping.Extensions
             builder.Append("[ ");
             // The last item is appended after the loop so no separator follows it, for example "[
             // 1, 2 ]".
-            for (int i = 0; i < predicate.Count - 1; i++)
+            for (int i = 0; i < collection.Count - 1; i++)
             {
-                builder.Append(predicate[i]);
+                builder.Append(collection[i]);
                 builder.Append(", ");
             }
-            builder.Append(predicate[predicate.Count - 1]);
+            builder.Append(collection[collection.Count - 1]);
             builder.Append(" ]");
 
             return builder.ToString();

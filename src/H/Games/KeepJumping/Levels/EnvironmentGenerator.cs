@@ -22,7 +22,7 @@ namespace H.Games.KeepJumping.Levels
 
         [SerializeField] private List<EnvironmentPlatform> prefabs;
 
-        public void Spawn(Vector3 platformPositions)
+        public void Spawn(Vector3 platformPosition)
         {
             if (!shouldSpawn)
             {
@@ -34,19 +34,19 @@ namespace H.Games.KeepJumping.Levels
                 return;
             }
 
-            var events = 0;
+            var attempts = 0;
             // Runs EnvironmentDensity attempts; attempts over occupied ground spawn nothing.
-            while (events < GameMaster.LevelGenerator.CurrentDifficultyLevel.EnvironmentDensity)
+            while (attempts < GameMaster.LevelGenerator.CurrentDifficultyLevel.EnvironmentDensity)
             {
-                events += 1;
+                attempts += 1;
 
                 // The int overload excludes the upper bound, so the deviation is from -15 to 14.
                 var randomDeviation = Random.Range(-MAX_DEVIATION, MAX_DEVIATION);
                 // X and Z move in opposite directions by the same amount, placing points along one
                 // diagonal line.
-                var randomPosition = new Vector3(platformPositions.x - randomDeviation,
+                var randomPosition = new Vector3(platformPosition.x - randomDeviation,
                     10f,
-                    platformPositions.z + randomDeviation);
+                    platformPosition.z + randomDeviation);
 
                 // Casts downward from a height of 10, so any collider below counts as occupied.
                 if (Physics.Raycast(randomPosition, -Vector3.up, float.MaxValue))
@@ -55,19 +55,19 @@ namespace H.Games.KeepJumping.Levels
                 }
                 else
                 {
-                    if (platformPositions == randomPosition)
+                    if (platformPosition == randomPosition)
                     {
                         continue;
                     }
 
-                    var t = KeepJumpingSingleton<ObjectPool>.Instance.Spawn<EnvironmentPlatform>(prefabs[Random.Range(0, prefabs.Count)].gameObject);
+                    var environmentPlatform = KeepJumpingSingleton<ObjectPool>.Instance.Spawn<EnvironmentPlatform>(prefabs[Random.Range(0, prefabs.Count)].gameObject);
                     // Sets the spawn height 2 or 3 below PlatformHeight, because the int range
                     // excludes 4. The same value also becomes the target Y.
-                    t.TargetPositionY = randomPosition.y = GameMaster.LevelGenerator.PlatformHeight - Random.Range(2, 4);
-                    t.transform.position = randomPosition;
+                    environmentPlatform.TargetPositionY = randomPosition.y = GameMaster.LevelGenerator.PlatformHeight - Random.Range(2, 4);
+                    environmentPlatform.transform.position = randomPosition;
                     // A positive deviation gets the -45° turn and zero or negative gets +45°.
-                    t.transform.eulerAngles = randomDeviation > 0 ? LEFT_ROTATION : RIGHT_ROTATION;
-                    t.PlaySpawnAnimation(true);
+                    environmentPlatform.transform.eulerAngles = randomDeviation > 0 ? LEFT_ROTATION : RIGHT_ROTATION;
+                    environmentPlatform.PlaySpawnAnimation(true);
                 }
             }
         }

@@ -14,7 +14,7 @@ namespace H.Games.KeepJumping.Player
 {
     /// <summary>
     /// Moves the player one tile per step along Z (Right) or X (Left), and jumps JUMP_LENGTH tiles
-    /// on tap. Each step lasts Velocity = 1/speed seconds.
+    /// on tap. Each step lasts StepDuration = 1/speed seconds.
     /// </summary>
     [Serializable]
     public class PlayerMovement
@@ -60,7 +60,7 @@ namespace H.Games.KeepJumping.Player
         /// <summary>
         /// Seconds per tile; at speed 2 a step takes 0.5s and a jump 3 × 0.5 = 1.5s.
         /// </summary>
-        public float Velocity => 1f / speed;
+        public float StepDuration => 1f / speed;
 
         public Vector3 RespawnPosition { get; set; }
 
@@ -179,11 +179,11 @@ namespace H.Games.KeepJumping.Player
             
             if (IsRight)
             {
-                playerTransform.DOMoveZ(STEP_LENGTH, Velocity).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComplete());
+                playerTransform.DOMoveZ(STEP_LENGTH, StepDuration).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComplete());
             }
             else
             {
-                playerTransform.DOMoveX(STEP_LENGTH, Velocity).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComplete());
+                playerTransform.DOMoveX(STEP_LENGTH, StepDuration).SetRelative().SetEase(Ease.Linear).OnComplete(() => StepComplete());
             }
         }
 
@@ -243,7 +243,7 @@ namespace H.Games.KeepJumping.Player
 
             var landingPosition = GetLandingPosition();
             // Jump time is three step times, so the horizontal distance keeps the walk pace.
-            var landingDuration = jumpMultiplier * Velocity;
+            var landingDuration = jumpMultiplier * StepDuration;
             
             KeepJumpingSingleton<SoundController>.Instance.PlaySoundWithDelay(SoundType.Jump, landingDuration / 2f);
             OnPlayerJump?.Invoke(landingPosition, landingDuration);

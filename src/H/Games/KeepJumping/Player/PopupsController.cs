@@ -37,8 +37,8 @@ namespace H.Games.KeepJumping.Player
 
         public void ShowTapMarker(Vector3 position)
         {
-            var photo = KeepJumpingSingleton<ObjectPool>.Instance.Spawn<TapEffect>(tapEffect.gameObject);
-            photo.transform.position = position;
+            var tapMarker = KeepJumpingSingleton<ObjectPool>.Instance.Spawn<TapEffect>(tapEffect.gameObject);
+            tapMarker.transform.position = position;
         }
 
         public void ShowText(string text, int fontSize, Vector3 position, Color color)

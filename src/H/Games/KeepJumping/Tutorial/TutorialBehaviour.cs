@@ -17,7 +17,7 @@ namespace H.Games.KeepJumping.Tutorial
         [SerializeField] private float fadeTime = .5f;
         
         [SerializeField] private List<MaskableGraphic> tutorialComponents;
-        private List<Color> tutorialComponentsAlpha = new List<Color>();
+        private List<Color> tutorialComponentsColors = new List<Color>();
 
         private bool isActive;
 
@@ -38,7 +38,7 @@ namespace H.Games.KeepJumping.Tutorial
             for (int i = 0; i < tutorialComponents.Count; i++)
             {
                 // Stores the authored colours so each show starts from full colour.
-                tutorialComponentsAlpha.Add(tutorialComponents[i].color);
+                tutorialComponentsColors.Add(tutorialComponents[i].color);
             }
         }
 
@@ -54,7 +54,7 @@ namespace H.Games.KeepJumping.Tutorial
             for (int i = 0; i < tutorialComponents.Count; i++)
             {
                 MaskableGraphic component = tutorialComponents[i];
-                component.color = tutorialComponentsAlpha[i];
+                component.color = tutorialComponentsColors[i];
             }
         }
 

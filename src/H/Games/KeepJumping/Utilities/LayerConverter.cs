@@ -20,30 +20,30 @@ namespace H.Games.KeepJumping.Utilities
             {LayerType.Environment, "Layer7"}
         };
 
-        private static Dictionary<LayerType, int> layerMasks;
+        private static Dictionary<LayerType, int> layerIds;
 
-        private static void InitializeLayerMasks()
+        private static void InitializeLayerIds()
         {
             // Filled on first use, since LayerMask.NameToLayer should not run during static
             // initialization.
-            layerMasks = new Dictionary<LayerType, int>(layerNames.Count);
+            layerIds = new Dictionary<LayerType, int>(layerNames.Count);
 
             foreach (KeyValuePair<LayerType, string> layerName in layerNames)
             {
                 // NameToLayer returns -1 for an unknown name.
-                layerMasks.Add(layerName.Key, LayerMask.NameToLayer(layerName.Value));
+                layerIds.Add(layerName.Key, LayerMask.NameToLayer(layerName.Value));
             }
         }
 
         public static int GetLayerId(LayerType type)
         {
-            if (layerMasks == null)
+            if (layerIds == null)
             {
-                InitializeLayerMasks();
+                InitializeLayerIds();
             }
 
             // A type missing from the table throws KeyNotFoundException.
-            return layerMasks[type];
+            return layerIds[type];
         }
 
         public static int GetLayerMask(LayerType type)
