@@ -28,7 +28,7 @@ namespace H.Games.KeepJumping.Cameras
         {
             // Completing any running turn first keeps relative turns on exact 90 degree steps.
             transform.DOKill(true);
-            transform.DORotate(((int)direction == 0 ? -1 : 1) * new Vector3(0, 90, 0), 0.3f).SetRelative().SetUpdate(true);
+            transform.DORotate((direction == MovementDirection.Right ? -1 : 1) * new Vector3(0, 90, 0), 0.3f).SetRelative().SetUpdate(true);
         }
 
         public void ZoomOut(float factor)

@@ -118,7 +118,7 @@ namespace H.Games.KeepJumping.Cameras
             // Edits the stored setting itself, so the mirrored offset and turned yaw stay with
             // this index.
             currentCameraSettings.CameraPosition.x *= -1;
-            currentCameraSettings.CameraRotation.y += (int)direction == 0 ? -90 : 90;
+            currentCameraSettings.CameraRotation.y += direction == MovementDirection.Right ? -90 : 90;
             SetTransformRotation();
         }
 

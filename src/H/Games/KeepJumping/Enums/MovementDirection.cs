@@ -1,8 +1,7 @@
 namespace H.Games.KeepJumping.Enums
 {
     /// <summary>
-    /// The player's heading: Right along +Z, Left along +X. Code compares the int value with 0,
-    /// so Right must stay 0.
+    /// The player's heading: Right along +Z, Left along +X.
     /// </summary>
     public enum MovementDirection
     {

@@ -16,10 +16,9 @@ namespace H.Games.KeepJumping.Extensions
             // orthographicSize is half the height. A size of 5 at aspect 0.5 gives 10 high by 5
             // wide.
             var cameraHeight = camera.orthographicSize * 2;
-            var bounds = new Bounds(
+            return new Bounds(
                 camera.transform.position,
                 new Vector3(cameraHeight * screenAspect, cameraHeight, 0));
-            return bounds;
         }
     }
 }

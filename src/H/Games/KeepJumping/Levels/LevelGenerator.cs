@@ -155,8 +155,7 @@ namespace H.Games.KeepJumping.Levels {
                 spawnedPlatform = KeepJumpingSingleton<ObjectPool>.Instance.Spawn<Platform>(gapPlatform.gameObject);
             }
 
-            IntVector position = nextSpawnPosition;
-            Vector3 spawnPosition = position.ToPositionVector();
+            Vector3 spawnPosition = nextSpawnPosition.ToPositionVector();
             spawnPosition.y = PlatformHeight;
             spawnedPlatform.transform.position = spawnPosition;
 

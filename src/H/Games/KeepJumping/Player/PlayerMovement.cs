@@ -357,7 +357,7 @@ namespace H.Games.KeepJumping.Player
 
             OnMakeStep?.Invoke(playerBehaviour.transform.position);
             playerBehaviour.StepMade((int)precision);
-            GameMaster.LevelGenerator.Spawn(jump ? JUMP_LENGTH : 1);
+            GameMaster.LevelGenerator.Spawn(jump ? JUMP_LENGTH : STEP_LENGTH);
             jump = false;
             // Reset so plain walking steps score the DEFAULT value, 0.
             precision = BonusType.DEFAULT;
@@ -387,9 +387,8 @@ namespace H.Games.KeepJumping.Player
         /// </summary>
         private Vector3 SetPositionAfterDeath(Vector3 pos)
         {
-            var currentPosition = pos;
-            var firstCandidate = currentPosition + (IsRight ? Vector3.forward : Vector3.right);
-            var secondCandidate = currentPosition - (IsRight ? Vector3.forward : Vector3.right);
+            var firstCandidate = pos + (IsRight ? Vector3.forward : Vector3.right);
+            var secondCandidate = pos - (IsRight ? Vector3.forward : Vector3.right);
 
             var isCandidateOnPlatform = IsOnPlatform(firstCandidate);
             var isSecondCandidateOnPlatform = IsOnPlatform(secondCandidate);
