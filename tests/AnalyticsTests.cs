@@ -58,7 +58,7 @@ namespace Tests
         [Fact]
         public void Firebase_SendsBoolsAsTextIntsAsLongAndKeepsOrder()
         {
-            var parameters = (Array)Convert(typeof(FirebaseAnayticsService), Sample());
+            var parameters = (Array)Convert(typeof(FirebaseAnalyticsService), Sample());
             var pairs = parameters.Cast<object>().Select(p => (Read(p, "Name"), Read(p, "Value"))).ToArray();
             Assert.Equal(new (object, object)[] { ("event", "e"), ("flag", "True"), ("n", 5L), ("price", 1.99), ("s", "x") }, pairs);
         }

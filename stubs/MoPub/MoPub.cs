@@ -14,7 +14,7 @@ public class MoPubBase
 /// </summary>
 public class MoPubManager : MonoBehaviour
 {
-    public static event Action<string> OnSdkInitalizedEvent;
+    public static event Action<string> OnSdkInitializedEvent;
     public static event Action<string, float> OnAdLoadedEvent;
     public static event Action<string, string> OnAdFailedEvent;
     public static event Action<string> OnAdClickedEvent;
@@ -53,7 +53,7 @@ public class MoPubManager : MonoBehaviour
         foreach (var a in now) a();
     }
 
-    internal static void SdkInitialized(string unit) => Later(() => { MoPubAndroid.IsSdkInitialized = true; OnSdkInitalizedEvent?.Invoke(unit); });
+    internal static void SdkInitialized(string unit) => Later(() => { MoPubAndroid.IsSdkInitialized = true; OnSdkInitializedEvent?.Invoke(unit); });
     internal static void BannerLoaded(string unit, float height) => Later(() => OnAdLoadedEvent?.Invoke(unit, height));
     internal static void InterstitialLoaded(string unit) => Later(() => OnInterstitialLoadedEvent?.Invoke(unit));
     internal static void InterstitialFailed(string unit, string error) => Later(() => OnInterstitialFailedEvent?.Invoke(unit, error));

@@ -18,7 +18,7 @@ namespace CalsaLio.Analytics
     public class AnalyticsEventFactory
     {
         [Inject] private IAuthService auth;
-        [Inject] private ILifetimeStatistics lifestimeStats;
+        [Inject] private ILifetimeStatistics lifetimeStats;
         [Inject] private IEconomyStatistics economyStats;
 
         [Inject] private IProfileModel profile;
@@ -38,14 +38,14 @@ namespace CalsaLio.Analytics
                 .Parameter("sku", config.GetConfig<AnalyticsConfig>().HBI.Sku)
                 .Parameter("id",             auth.UserID)
                 .Parameter("id_type",        auth.GetUserIDType())
-                .Parameter("sessions",       lifestimeStats.SessionsCount)
+                .Parameter("sessions",       lifetimeStats.SessionsCount)
                 .Parameter("avatar_id",      profile.Avatar)
                 .Parameter("nickname",       profile.Nickname)
                 .Parameter("online",         ConnectionMonitor.IsConnected)
                 .Parameter("chips",          economy.SoftCurrency)
                 .Parameter("best_score",     score.BestScore)
-                .Parameter("taps",           lifestimeStats.TapsCount)
-                .Parameter("games",          lifestimeStats.GamesPlayed)
+                .Parameter("taps",           lifetimeStats.TapsCount)
+                .Parameter("games",          lifetimeStats.GamesPlayed)
                 .Parameter("gifts_claimed",  economyStats.RetentionBonusesClaimed)
                 .Parameter("chips_added",    economyStats.SoftCurrencyBalance.added)
                 .Parameter("chips_spent",    economyStats.SoftCurrencyBalance.spent)

@@ -117,10 +117,10 @@ namespace CalsaLio.Analytics.Models
         /// Optional fields are added only when present: empty strings are skipped, and a value of
         /// zero or less is not attached.
         /// </summary>
-        private void LogAnalytics(string StandardEventName, string st1, [CanBeNull] string st2, [CanBeNull] string st3,
+        private void LogAnalytics(string eventName, string st1, [CanBeNull] string st2, [CanBeNull] string st3,
             int value)
         {
-            AnalyticsEvent e = factory.CreateEvent(StandardEventName).ST1(st1);
+            AnalyticsEvent e = factory.CreateEvent(eventName).ST1(st1);
 
             if (!String.IsNullOrEmpty(st2)) {
                 e.ST2(st2);

@@ -62,7 +62,7 @@ namespace CalsaLio.Analytics.Services
 			{
 				services.Add(new HBIAnalyticsService(analyticsConfig.HBI));
 				services.Add(new AppsFlyerAnalyticsService(analyticsConfig.AppsFlyer, config.GetConfig<AppIdentificationConfig>()));
-				services.Add(new FirebaseAnayticsService());
+				services.Add(new FirebaseAnalyticsService());
 			}
 			else
 			{

@@ -54,12 +54,12 @@ namespace CalsaLio.Rate.Implementation
 				{
 					// Only a window actually shown advances the schedule; on iPhone nothing is
 					// recorded, so the check repeats every game.
-					SheduleNextShow();
+					ScheduleNextShow();
 				}
 			}
 		}
 
-		private void SheduleNextShow()
+		private void ScheduleNextShow()
 		{
 			isFirstDisplay.Value = false;
 			gamesCountAtLastDisplay.Value = lifetimeStatistics.GamesPlayed;
@@ -76,9 +76,9 @@ namespace CalsaLio.Rate.Implementation
 
 			if (isFirstDisplay)
 			{
-				// Strictly greater: with BeforeFirstShow at 3, the first prompt comes after the
+				// Strictly greater: with GamesBeforeFirstShow at 3, the first prompt comes after the
 				// fourth game.
-				return lifetimeStatistics.GamesPlayed > config.BeforeFirstShow;
+				return lifetimeStatistics.GamesPlayed > config.GamesBeforeFirstShow;
 			}
 
 			return AchievedMinScore(config) && PlayedMinGames(config);

@@ -21,8 +21,8 @@ namespace CalsaLio.Ads.Implementation.Commands
             // Subscribe before showing, so a completion raised during TryShowAd itself is not
             // missed.
             fullscreenAdsModel.OnAdComplete.AddListener(OnAdComplete);
-            var isAdReady = fullscreenAdsModel.TryShowAd(AdPlacement.Custom);
-            if (isAdReady)
+            var isAdShown = fullscreenAdsModel.TryShowAd(AdPlacement.Custom);
+            if (isAdShown)
             {
                 // Retain keeps the command alive until the completion callback arrives; Release in
                 // OnAdComplete ends it.

@@ -20,9 +20,9 @@ namespace CalsaLio.Ads.Implementation.Models
 
         private readonly IFullscreenAdsProviderService adsProviderService;
 
-        public FullscreenAdsModel(IFullscreenAdsProviderService adsProviderAdsService)
+        public FullscreenAdsModel(IFullscreenAdsProviderService adsProviderService)
         {
-            adsProviderService = adsProviderAdsService;
+            this.adsProviderService = adsProviderService;
             // Provider completions are logged and sent out again as OnAdComplete.
             adsProviderService.OnAdComplete += AdCompleted;
         }

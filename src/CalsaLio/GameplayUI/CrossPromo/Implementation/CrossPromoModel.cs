@@ -96,13 +96,12 @@ namespace CalsaLio.GameplayUI.CrossPromo.Implementation
                 return null;
             }
 
-            // This is the highest valid index, not the count; for 3 games it is 2.
-            var gamesCount = gamesList.Count - 1;
+            var lastIndex = gamesList.Count - 1;
             // Gives -1 before the first pick or when the current game is no longer in a reloaded
             // list, and NextIndex then restarts at 0.
             var gameIndex = gamesList.IndexOf(GameData);
 
-            gameIndex = NextIndex(gameIndex, gamesCount);
+            gameIndex = NextIndex(gameIndex, lastIndex);
 
             // Skips this app's own entry. Only one step is skipped, so the next game is assumed to
             // be a different app.
@@ -113,7 +112,7 @@ namespace CalsaLio.GameplayUI.CrossPromo.Implementation
                     return null;
                 }
 
-                gameIndex = NextIndex(gameIndex, gamesCount);
+                gameIndex = NextIndex(gameIndex, lastIndex);
             }
 
             return gamesList[gameIndex];

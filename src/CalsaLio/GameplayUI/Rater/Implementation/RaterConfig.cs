@@ -53,7 +53,7 @@ namespace CalsaLio.GameplayUI.Rater.Implementation
             [SerializeField]
             private float minOwnScorePercentReachedForNextShow = 75;
 
-            public int BeforeFirstShow
+            public int GamesBeforeFirstShow
             {
                 get => gamesBeforeFirstShow;
             }

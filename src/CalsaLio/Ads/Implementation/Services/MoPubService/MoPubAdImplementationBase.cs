@@ -29,9 +29,9 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
         {
             private readonly Dictionary<string, bool> placementStatuses = new Dictionary<string, bool>();
 
-            public void SetPlacementStatus(string placement, bool status)
+            public void SetPlacementStatus(string adUnitID, bool status)
             {
-                placementStatuses[placement] = status;
+                placementStatuses[adUnitID] = status;
             }
 
             public bool GetPlacementStatus(AdsProviderConfig config, AdPlacement adPlacement)

@@ -28,7 +28,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             }
             else
             {
-                MoPubManager.OnSdkInitalizedEvent += OnInitComplete;
+                MoPubManager.OnSdkInitializedEvent += OnInitComplete;
             }
             TryLoadBannerPlugins();
         }
@@ -45,7 +45,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             }
         }
 
-        private void OnInitComplete(string errorMsg)
+        private void OnInitComplete(string adUnitId)
         {
             MoPubManager.OnAdLoadedEvent += OnAdLoadedEvent;
             MoPubManager.OnAdFailedEvent += OnAdFailedEvent;

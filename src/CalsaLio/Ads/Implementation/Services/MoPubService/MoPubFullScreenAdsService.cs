@@ -55,7 +55,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             }
             else
             {
-                MoPubManager.OnSdkInitalizedEvent += OnInitComplete;
+                MoPubManager.OnSdkInitializedEvent += OnInitComplete;
             }
         }
 

@@ -23,7 +23,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
             {
                 // Subscribed before InitializeSdk, so completion cannot fire without being
                 // observed.
-                MoPubManager.OnSdkInitalizedEvent += OnInitComplete;
+                MoPubManager.OnSdkInitializedEvent += OnInitComplete;
                 isInitializing = true;
                 config = newConfig;
                 MoPubAndroid.InitializeSdk(config.AppID);
@@ -37,12 +37,12 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
         public string ProviderID => PROVIDER_ID;
 
         /// <summary>
-        /// Initialisation is marked complete whatever errorMsg contains.
+        /// Initialisation is marked complete whatever adUnitId the SDK reports.
         /// </summary>
-        private void OnInitComplete(string errorMsg)
+        private void OnInitComplete(string adUnitId)
         {
             Debug.LogFormat("[MoPubServiceBase] MoPub init completed {0} - {1}",
-                errorMsg, MoPub.SdkName);
+                adUnitId, MoPub.SdkName);
             isInitialised = true;
             isInitializing = false;
         }

@@ -7,7 +7,7 @@ namespace CalsaLio.Analytics.Services
 	/// Sends events to Firebase Analytics. Parameter values are converted to the types Firebase
 	/// accepts.
 	/// </summary>
-	public class FirebaseAnayticsService : IAnalyticsService 
+	public class FirebaseAnalyticsService : IAnalyticsService 
 	{
 		
 		public void LogEvent(AnalyticsEvent e) {
