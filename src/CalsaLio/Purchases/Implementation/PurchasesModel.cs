@@ -99,8 +99,7 @@ namespace CalsaLio.Purchases.Implementation
 		{
 			if (IsInitialized)
 			{
-				Product product = null;
-				product = TryGetProduct(productIdType, productId);
+				Product product = TryGetProduct(productIdType, productId);
 
 				if (product != null && product.availableToPurchase)
 				{
@@ -329,9 +328,7 @@ namespace CalsaLio.Purchases.Implementation
 
 			// Contains, not equality: a ShopId that is a substring of several store IDs matches
 			// the first one loaded.
-			Product product = loadedProducts.FirstOrDefault(p => p.definition.storeSpecificId.Contains(info.ShopId));
-
-			return product;
+			return loadedProducts.FirstOrDefault(p => p.definition.storeSpecificId.Contains(info.ShopId));
 		}
 
 

@@ -40,8 +40,7 @@ namespace CalsaLio.Ads.Implementation.Models
 
         public bool IsAdReady(AdPlacement placement)
         {
-            var isReady = adsProviderService.IsAdReady(placement);
-            return isReady;
+            return adsProviderService.IsAdReady(placement);
         }
 
         public bool TryShowAd(AdPlacement placement)

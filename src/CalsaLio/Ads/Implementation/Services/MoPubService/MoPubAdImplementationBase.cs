@@ -120,8 +120,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
 
         public virtual bool IsAdReady(AdPlacement placement)
         {
-            bool interstitial = adsPlacementsStatus.GetPlacementStatus(config, placement);
-            return interstitial;
+            return adsPlacementsStatus.GetPlacementStatus(config, placement);
         }
 
         protected void CompleteAd(AdResultData result)

@@ -260,7 +260,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
         public override void Load(AdsProviderConfig config)
         {
             base.Load(config);
-            var placements = GetPlacementsIDs(AdPlacement.Currency);
+            var placements = GetPlacementsIDs(DEFAULT_REWARDED_PLACEMENT);
             MoPubAndroid.LoadRewardedVideoPluginsForAdUnits(placements);
         }
 
@@ -391,7 +391,7 @@ namespace CalsaLio.Ads.Implementation.Services.MoPubService
         /// </summary>
         private static AdPlacement GetMoPubPlacement(AdPlacement placement)
         {
-            return placement.IsRewarded() ? AdPlacement.Currency : placement;
+            return placement.IsRewarded() ? DEFAULT_REWARDED_PLACEMENT : placement;
         }
 
         private void ShowAdForPlacement(AdPlacement placement)
